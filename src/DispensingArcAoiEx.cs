@@ -121,6 +121,10 @@ namespace PLCEx.DispensingEx
         
         public event NumChangeEventHandler NumChange;
         /// <summary>
+        /// This group's CCD result in its record, reached by pointer.
+        /// </summary>
+        public CCDPosition* CCD_Pos { get { return &YK_Controler.DisBase.Bit_Base[GroupIndex].CCD_Pos; } }
+        /// <summary>
         /// The getter is true while the group is alive, busy or has a pending RunEn, so a run
         /// counts as busy as soon as Run() requests it. The setter ignores its value and always
         /// clears the Busy flag.
@@ -574,6 +578,32 @@ namespace PLCEx.DispensingEx
                     System.Threading.Thread.Sleep(1);
                 }
             }
+        }
+        /// <summary>
+        /// Sends each axis's profile, then the group profile taken from the group's first axis, as
+        /// DispensingEx does.
+        /// </summary>
+        public void SetGroupProfile()
+        {
+            YKE_RESULT_CODE Res;
+            foreach (YK_Axis Axis in new YK_Axis[] { AxisX, AxisY, AxisZ, AxisA, AxisC })
+            {
+                if (Axis != null)
+                {
+                    Res = ProCon.YKM_SetAxisProfileBase(0, Axis.Num, Axis.AxisProfile);
+                    PLC.ErrProcess("YKM_SetAxisProfileBase", Res);
+                }
+            }
+            YK_Axis First = YK_Controler.Card.Axis[YK_Controler.Groups[(int)GroupIndex].Axiss[0]];
+            YKS_GroupProfile GroupProfile = new YKS_GroupProfile()
+            {
+                max_velocity = First.MaxVelocity,
+                stop_dec_emg = First.Acc * 10,
+                stop_dec_smooth = First.Dec,
+                stop_dec_jerk = First.Acc * 30
+            };
+            Res = ProCon.YKM_SetGroupProfile(0, GroupIndex, GroupProfile);
+            PLC.ErrProcess("YKM_SetGroupProfile", Res);
         }
         public void SetAxisC_Modulo(bool Enbale)
         {
@@ -1283,6 +1313,34 @@ namespace PLCEx.DispensingEx
             public ArrayMem<double> X;
             public ArrayMem<double> Y;
             public ArrayMem<double> Z;
+            /// <summary>
+            /// Binds the offsets to their module and stores Count in its group record; each table
+            /// holds Count slots.
+            /// </summary>
+            public MoveOffsetPosition(DispensingArcAoiEx Dis, int Count)
+            {
+                this.Dis = Dis;
+                YK_Controler.DisBase.Bit_Base[Dis.GroupIndex].MoveOffsetCount = Count;
+                X = new ArrayMem<double>(Count);
+                Y = new ArrayMem<double>(Count);
+                Z = new ArrayMem<double>(Count);
+            }
+            public int Count { get { return YK_Controler.DisBase.Bit_Base[Dis.GroupIndex].MoveOffsetCount; } }
+            /// <summary>
+            /// The selected slot, kept in the group record. A change raises the module's NumChange.
+            /// </summary>
+            public int Num
+            {
+                set
+                {
+                    if (YK_Controler.DisBase.Bit_Base[Dis.GroupIndex].MoveOffsetNum != value)
+                    {
+                        YK_Controler.DisBase.Bit_Base[Dis.GroupIndex].MoveOffsetNum = value;
+                        Dis.NumChange?.Invoke(Dis);
+                    }
+                }
+                get { return YK_Controler.DisBase.Bit_Base[Dis.GroupIndex].MoveOffsetNum; }
+            }
             /// <summary>
             /// Reads and writes the slot chosen by Num, which Set_Inv sets.
             /// </summary>

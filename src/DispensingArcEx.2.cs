@@ -2,7 +2,7 @@ using PLCEx.YKM;
 
 namespace PLCEx.DispensingEx
 {
-    public partial class DispensingArcEx
+    public unsafe partial class DispensingArcEx
     {
         /// <summary>
         /// Each property reads and writes the entry of the shared Bit_Base array selected by
@@ -32,6 +32,22 @@ namespace PLCEx.DispensingEx
         {
             get { return YK_Controler.DisBase.Bit_Base[(int)GroupIndex].DisPlatformNum; }
             set { if (YK_Controler.DisBase.Bit_Base[(int)GroupIndex].DisPlatformNum != value) YK_Controler.DisBase.Bit_Base[(int)GroupIndex].DisPlatformNum = value; }
+        }
+
+        /// <summary>
+        /// The valve type that Init stored.
+        /// </summary>
+        public YK_Controler.ValveType ValveType
+        {
+            get { return YK_Controler.DisBase.Bit_Base[(int)GroupIndex].ValveType; }
+        }
+
+        /// <summary>
+        /// Dot mode: the jet valves pulse, while a needle valve stays open.
+        /// </summary>
+        public bool IsDot
+        {
+            get { return ValveType != YK_Controler.ValveType.Needle && ValveType != YK_Controler.ValveType.NeedleOneDot; }
         }
     }
 }

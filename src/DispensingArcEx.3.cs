@@ -2,13 +2,13 @@ using PLCEx.YKM;
 using PLCEx.Data;
 using PLCEx.Data.Main.BaseStructure;
 using PLCEx.Data.Main;
-using PLCEx.YKM.YK_Controler;
+using static PLCEx.YKM.YK_Controler;
 
 
 namespace PLCEx.DispensingEx
 {
     //单个点胶
-    public partial class DispensingArcEx 
+    public unsafe partial class DispensingArcEx
     {
 
         /// <summary>

@@ -1,10 +1,11 @@
 using System;
 using PLCEx.Data;
 using PLCEx.YKM;
+using Main = PLCEx.Data.Main;
 
 namespace PLCEx.DispensingEx
 {
-    public partial class DispensingArcEx
+    public unsafe partial class DispensingArcEx
     {
         /// <summary>
         /// 初始化Platform A工作台（摆盘平台）
@@ -13,17 +14,33 @@ namespace PLCEx.DispensingEx
         {
             // The addresses are stored in the shared group record before the bit objects below
             // read them back.
-            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumAddrX.FixedElementField = VacuumAddrX;
-            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo.FixedElementField = VacuumYNo;
-            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumDestroyAddrY.FixedElementField = VacuumDestroyAddrY;
+            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumAddrX[0] = VacuumAddrX;
+            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo[0] = VacuumYNo;
+            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumDestroyAddrY[0] = VacuumDestroyAddrY;
 
             平台[0] = Platform;
-            平台真空Sensor[0] = new Main.BaseStructure.BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumAddrX.FixedElementField);
+            平台真空Sensor[0] = new Main.BaseStructure.BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumAddrX[0]);
             // The vacuum command and its physical output are two bits 200 apart for the same
             // controller Y channel.
-            平台真空Y[0] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo.FixedElementField].Addr.Addr + 200);
-            平台真空Y_Out[0] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo.FixedElementField].Addr.Addr);
-            平台真空破坏Y[0] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumDestroyAddrY.FixedElementField);
+            平台真空Y[0] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo[0]].Addr.Addr + 200);
+            平台真空Y_Out[0] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo[0]].Addr.Addr);
+            平台真空破坏Y[0] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumDestroyAddrY[0]);
+        }
+        /// <summary>
+        /// 初始化Platform B工作台（摆盘平台）
+        /// </summary>
+        public unsafe void InitPlatformB(double VacuumAddrX, int VacuumYNo, double VacuumDestroyAddrY, Data.Mem.UnitObject Platform)
+        {
+            // The mirror of InitPlatformA for platform index 1.
+            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumAddrX[1] = VacuumAddrX;
+            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo[1] = VacuumYNo;
+            YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumDestroyAddrY[1] = VacuumDestroyAddrY;
+
+            平台[1] = Platform;
+            平台真空Sensor[1] = new Main.BaseStructure.BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumAddrX[1]);
+            平台真空Y[1] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo[1]].Addr.Addr + 200);
+            平台真空Y_Out[1] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumYNo[1]].Addr.Addr);
+            平台真空破坏Y[1] = new Main.BaseStructure.BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[(int)GroupIndex].VacuumDestroyAddrY[1]);
         }
         /// <summary>
         /// 初始化清胶组（擦胶仅电机模式）
@@ -89,7 +106,7 @@ namespace PLCEx.DispensingEx
             // parameter, so clearing it affects just this call.
             if ((!EN | AxisX.StopEnable | AxisY.StopEnable | AxisZ.StopEnable | AxisC.StopEnable | AxisA.StopEnable | AxisZ2.StopEnable | AxisC2.StopEnable | AxisA2.StopEnable | AxisX1.StopEnable) | AxisY1.StopEnable)
             {
-                Dot_S[SNum].Byte.FixedElementField = 0; Run = false;
+                Dot_S[SNum].Byte[0] = 0; Run = false;
             }
             // The falling edge of the stop condition releases DotBusy, so an aborted sequence does
             // not block others.
@@ -97,7 +114,7 @@ namespace PLCEx.DispensingEx
 
             // A new start needs the whole step byte to be zero, so a sequence already underway
             // cannot restart.
-            if (Run & Dot_S[SNum].Byte.FixedElementField == 0 & !PLC.DotBusy & EN) { PLC.DotBusy = true; Dot_S[SNum][0] = true; }
+            if (Run & Dot_S[SNum].Byte[0] == 0 & !PLC.DotBusy & EN) { PLC.DotBusy = true; Dot_S[SNum][0] = true; }
             
             if (Dot_S[SNum][0] & EN)
             {
@@ -141,7 +158,7 @@ namespace PLCEx.DispensingEx
                     }
                     else
                     {
-                        Dot_S[SNum].Byte.FixedElementField = 0; 
+                        Dot_S[SNum].Byte[0] = 0; 
                         PLC.DotBusy = false;
                     }
                 }
@@ -152,7 +169,7 @@ namespace PLCEx.DispensingEx
 
                 if (AxisZ.DotFlag(RunNum))
                 {
-                    Dot_S[SNum].Byte.FixedElementField = 0;
+                    Dot_S[SNum].Byte[0] = 0;
                     PLC.DotBusy = false;
                 }
             }
@@ -171,7 +188,7 @@ namespace PLCEx.DispensingEx
 
             if ((!EN | Axis.StopEnable | AxisZ.StopEnable) | AxisZ1.StopEnable)
             {
-                Dot_S[SNum].Byte.FixedElementField = 0; Run = false;
+                Dot_S[SNum].Byte[0] = 0; Run = false;
             }
             if (PLC.DF((Axis.StopEnable| AxisZ.StopEnable) | AxisZ1.StopEnable) & PLC.DotBusy) PLC.DotBusy = false;
 
@@ -201,7 +218,7 @@ namespace PLCEx.DispensingEx
                     }
                     else
                     {
-                        Dot_S[SNum].Byte.FixedElementField = 0;
+                        Dot_S[SNum].Byte[0] = 0;
                         PLC.DotBusy = false;
                     }
                 }
@@ -212,7 +229,7 @@ namespace PLCEx.DispensingEx
 
                 if (AxisZ.DotFlag(RunNum))
                 {
-                    Dot_S[SNum].Byte.FixedElementField = 0;
+                    Dot_S[SNum].Byte[0] = 0;
                     PLC.DotBusy = false;
                 }
             }
@@ -229,7 +246,7 @@ namespace PLCEx.DispensingEx
 
             if ((!EN | Axis.StopEnable | AxisC.StopEnable | AxisZ.StopEnable) | AxisZ1.StopEnable)
             {
-                Dot_S[SNum].Byte.FixedElementField = 0; Run = false;
+                Dot_S[SNum].Byte[0] = 0; Run = false;
             }
             if (PLC.DF((Axis.StopEnable | AxisC.StopEnable | AxisZ.StopEnable) | AxisZ1.StopEnable) & PLC.DotBusy) PLC.DotBusy = false;
 
@@ -260,7 +277,7 @@ namespace PLCEx.DispensingEx
                     }
                     else
                     {
-                        Dot_S[SNum].Byte.FixedElementField = 0;
+                        Dot_S[SNum].Byte[0] = 0;
                         PLC.DotBusy = false;
                     }
                 }
@@ -271,7 +288,7 @@ namespace PLCEx.DispensingEx
 
                 if (AxisZ.DotFlag(RunNum))
                 {
-                    Dot_S[SNum].Byte.FixedElementField = 0;
+                    Dot_S[SNum].Byte[0] = 0;
                     PLC.DotBusy = false;
                 }
             }

@@ -71,22 +71,22 @@ namespace PLCEx.DispensingEx
             // Each taught position pairs one button with one done flag. The flag is true only
             // while every axis in that move reports it is at the point, so it drops again once any
             // axis leaves.
-            this.Dot_RunEx(this.AxisX[0], this.AxisY[0], this.AxisZ[0], this.AxisC[0], this.AxisA[0], this.AxisX1[0], this.AxisY1[0], this.AxisZ[1], this.AxisC[1], this.AxisA[1], true, AxisPosNum.相机基准A.Value, manualReady, this.相机基准X[0].Value);
+            Dot_RunEx(this.AxisX[0], this.AxisY[0], this.AxisZ[0], this.AxisC[0], this.AxisA[0], this.AxisX1[0], this.AxisY1[0], this.AxisZ[1], this.AxisC[1], this.AxisA[1], true, AxisPosNum.相机基准A.Value, manualReady, this.相机基准X[0].Value);
             this.相机基准Y[0].Value = (this.AxisX[0].DotFlag((int)AxisPosNum.相机基准A.Value) && this.AxisY[0].DotFlag((int)AxisPosNum.相机基准A.Value) && this.AxisZ[0].DotFlag((int)AxisPosNum.相机基准A.Value) && this.AxisC[0].DotFlag((int)AxisPosNum.相机基准A.Value) && this.AxisA[0].DotFlag((int)AxisPosNum.相机基准A.Value) && this.AxisX1[0].DotFlag((int)AxisPosNum.相机基准A.Value) && this.AxisY1[0].DotFlag((int)AxisPosNum.相机基准A.Value));
-            this.Dot_RunEx(this.AxisX[0], this.AxisY[1], this.AxisZ[0], this.AxisC[1], this.AxisA[1], this.AxisX1[1], this.AxisY1[1], this.AxisZ[1], this.AxisC[0], this.AxisA[0], true, AxisPosNum.相机基准B.Value, manualReady, this.相机基准X[1].Value);
+            Dot_RunEx(this.AxisX[0], this.AxisY[1], this.AxisZ[0], this.AxisC[1], this.AxisA[1], this.AxisX1[1], this.AxisY1[1], this.AxisZ[1], this.AxisC[0], this.AxisA[0], true, AxisPosNum.相机基准B.Value, manualReady, this.相机基准X[1].Value);
             this.相机基准Y[1].Value = (this.AxisX[0].DotFlag((int)AxisPosNum.相机基准B.Value) && this.AxisY[1].DotFlag((int)AxisPosNum.相机基准B.Value) && this.AxisZ[0].DotFlag((int)AxisPosNum.相机基准B.Value) && this.AxisC[1].DotFlag((int)AxisPosNum.相机基准B.Value) && this.AxisA[1].DotFlag((int)AxisPosNum.相机基准B.Value) && this.AxisX1[1].DotFlag((int)AxisPosNum.相机基准B.Value) && this.AxisY1[1].DotFlag((int)AxisPosNum.相机基准B.Value));
             // The dispensing reference done flag does not check the Z axis.
-            this.Dot_RunEx(this.AxisX[1], this.AxisY[0], this.AxisZ[1], this.AxisC[0], this.AxisA[0], this.AxisX1[0], this.AxisY1[0], this.AxisZ[0], this.AxisC[1], this.AxisA[1], false, AxisPosNum.点胶基准A.Value, manualReady, this.点胶基准X[0].Value);
+            Dot_RunEx(this.AxisX[1], this.AxisY[0], this.AxisZ[1], this.AxisC[0], this.AxisA[0], this.AxisX1[0], this.AxisY1[0], this.AxisZ[0], this.AxisC[1], this.AxisA[1], false, AxisPosNum.点胶基准A.Value, manualReady, this.点胶基准X[0].Value);
             this.点胶基准Y[0].Value = (this.AxisX[1].DotFlag((int)AxisPosNum.点胶基准A.Value) && this.AxisY[0].DotFlag((int)AxisPosNum.点胶基准A.Value) && this.AxisC[0].DotFlag((int)AxisPosNum.点胶基准A.Value) && this.AxisA[0].DotFlag((int)AxisPosNum.点胶基准A.Value) && this.AxisX1[0].DotFlag((int)AxisPosNum.点胶基准A.Value) && this.AxisY1[0].DotFlag((int)AxisPosNum.点胶基准A.Value));
-            this.Dot_RunEx(this.AxisX[1], this.AxisY[1], this.AxisZ[1], this.AxisC[1], this.AxisA[1], this.AxisX1[1], this.AxisY1[1], this.AxisZ[0], this.AxisC[0], this.AxisA[0], false, AxisPosNum.点胶基准B.Value, manualReady, this.点胶基准X[1].Value);
+            Dot_RunEx(this.AxisX[1], this.AxisY[1], this.AxisZ[1], this.AxisC[1], this.AxisA[1], this.AxisX1[1], this.AxisY1[1], this.AxisZ[0], this.AxisC[0], this.AxisA[0], false, AxisPosNum.点胶基准B.Value, manualReady, this.点胶基准X[1].Value);
             this.点胶基准Y[1].Value = (this.AxisX[1].DotFlag((int)AxisPosNum.点胶基准B.Value) && this.AxisY[1].DotFlag((int)AxisPosNum.点胶基准B.Value) && this.AxisC[1].DotFlag((int)AxisPosNum.点胶基准B.Value) && this.AxisA[1].DotFlag((int)AxisPosNum.点胶基准B.Value) && this.AxisX1[1].DotFlag((int)AxisPosNum.点胶基准B.Value) && this.AxisY1[1].DotFlag((int)AxisPosNum.点胶基准B.Value));
-            this.Dot_RunEx(this.AxisY[0], this.AxisC[0], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.取料.Value, manualReady, this.取料位置X[0].Value);
+            Dot_RunEx(this.AxisY[0], this.AxisC[0], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.取料.Value, manualReady, this.取料位置X[0].Value);
             this.取料位置Y[0].Value = (this.AxisY[0].DotFlag((int)AxisPosNum.取料.Value) && this.AxisC[0].DotFlag((int)AxisPosNum.取料.Value));
-            this.Dot_RunEx(this.AxisY[1], this.AxisC[1], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.取料.Value, manualReady, this.取料位置X[1].Value);
+            Dot_RunEx(this.AxisY[1], this.AxisC[1], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.取料.Value, manualReady, this.取料位置X[1].Value);
             this.取料位置Y[1].Value = (this.AxisY[1].DotFlag((int)AxisPosNum.取料.Value) && this.AxisC[1].DotFlag((int)AxisPosNum.取料.Value));
-            this.Dot_RunEx(this.AxisY[0], this.AxisC[0], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.放料.Value, manualReady, this.放料位置X[0].Value);
+            Dot_RunEx(this.AxisY[0], this.AxisC[0], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.放料.Value, manualReady, this.放料位置X[0].Value);
             this.放料位置Y[0].Value = (this.AxisY[0].DotFlag((int)AxisPosNum.放料.Value) && this.AxisC[0].DotFlag((int)AxisPosNum.放料.Value));
-            this.Dot_RunEx(this.AxisY[1], this.AxisC[1], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.放料.Value, manualReady, this.放料位置X[1].Value);
+            Dot_RunEx(this.AxisY[1], this.AxisC[1], this.AxisZ[0], this.AxisZ[1], false, AxisPosNum.放料.Value, manualReady, this.放料位置X[1].Value);
             this.放料位置Y[1].Value = (this.AxisY[1].DotFlag((int)AxisPosNum.放料.Value) && this.AxisC[1].DotFlag((int)AxisPosNum.放料.Value));
             // Z wait moves each drive a single axis, so they use the single-axis move.
             YK_Controler.Dot_PRun(this.AxisZ[0], AxisPosNum.等待.Value, manualReady, this.Z轴等待X[0].Value);
@@ -94,13 +94,13 @@ namespace PLCEx.DispensingEx
             YK_Controler.Dot_PRun(this.AxisZ[1], AxisPosNum.等待.Value, manualReady, this.Z轴等待X[1].Value);
             this.Z轴等待Y[1].Value = this.AxisZ[1].DotFlag((int)AxisPosNum.等待.Value);
             // The wipe position also needs the wipe permission, and the other positions do not.
-            this.Dot_RunEx(this.AxisX[1], this.AxisZ[1], this.AxisZ[0], true, AxisPosNum.擦胶.Value, manualReady && this.CJ_Allow, (this.擦胶位置X.Value));
+            Dot_RunEx(this.AxisX[1], this.AxisZ[1], this.AxisZ[0], true, AxisPosNum.擦胶.Value, manualReady && this.CJ_Allow, (this.擦胶位置X.Value));
             this.擦胶位置Y.Value = this.AxisX[1].DotFlag((int)AxisPosNum.擦胶.Value) && this.AxisZ[1].DotFlag((int)AxisPosNum.擦胶.Value);
-            this.Dot_RunEx(this.AxisX[1], this.AxisZ[1], this.AxisZ[0], true, AxisPosNum.排胶.Value, manualReady, (this.排胶位置X.Value));
+            Dot_RunEx(this.AxisX[1], this.AxisZ[1], this.AxisZ[0], true, AxisPosNum.排胶.Value, manualReady, (this.排胶位置X.Value));
             this.排胶位置Y.Value = this.AxisX[1].DotFlag((int)AxisPosNum.排胶.Value) && this.AxisZ[1].DotFlag((int)AxisPosNum.排胶.Value);
             // The wait button moves to the wipe slot with the wait flag, and its done flag mixes
             // the wipe slot on X with the wait slot on Z.
-            this.Dot_RunEx(this.AxisX[1], this.AxisZ[1], this.AxisZ[0], false, AxisPosNum.擦胶.Value, (manualReady), this.等待位置X.Value);
+            Dot_RunEx(this.AxisX[1], this.AxisZ[1], this.AxisZ[0], false, AxisPosNum.擦胶.Value, (manualReady), this.等待位置X.Value);
             this.等待位置Y.Value = (this.AxisX[1].DotFlag((int)AxisPosNum.擦胶.Value) && this.AxisZ[1].DotFlag((int)AxisPosNum.等待.Value));
             for (int i = 0; i < 2; i++)
             {
@@ -130,9 +130,7 @@ namespace PLCEx.DispensingEx
                                 this.AxisX[XZ_AxisNum].DotPosition[AxisPosNum.临时.Value] = this.Go_X + this.OriginPos(i).X +
                                                                               offset_圆孔点胶.X;
                                 this.AxisY[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y + this.OriginPos(i).Y + offset_圆孔点胶.Y;
-                                // This writes Z point 15 directly, not the temporary slot the move
-                                // below reads.
-                                this.AxisZ[XZ_AxisNum].DotPosition[15] = this.CamPos_Z(i) + this.Go_Z + this.OriginPos(i).Z + offset_圆孔点胶.Z;
+                                this.AxisZ[XZ_AxisNum].DotPosition[AxisPosNum.临时.Value] = this.CamPos_Z(i) + this.Go_Z + this.OriginPos(i).Z + offset_圆孔点胶.Z;
 
                                 this.AxisC[i].DotPosition[AxisPosNum.临时.Value] = this.Go_C;//C轴角度偏移在另外做
 
@@ -148,8 +146,8 @@ namespace PLCEx.DispensingEx
                                 }
                                 // Platform XY targets subtract the camera offset for this side.
                                 // For example, Go_X1 of 10 with a camera Xp of 2 gives 8.
-                                this.AxisX1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_X1 - ccdpos_圆孔点胶.Xp.FixedElementField;
-                                this.AxisY1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y1 - ccdpos_圆孔点胶.Yp.FixedElementField;
+                                this.AxisX1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_X1 - ccdpos_圆孔点胶.Xp[0];
+                                this.AxisY1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y1 - ccdpos_圆孔点胶.Yp[0];
                             }
                             else
                             {
@@ -181,8 +179,8 @@ namespace PLCEx.DispensingEx
                                 {
                                     this.AxisA[i].DotPosition[AxisPosNum.临时.Value] = this.Go_A;
                                 }
-                                this.AxisX1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_X1 - ccdpos_测高.Xp.FixedElementField;
-                                this.AxisY1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y1 - ccdpos_测高.Yp.FixedElementField;
+                                this.AxisX1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_X1 - ccdpos_测高.Xp[0];
+                                this.AxisY1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y1 - ccdpos_测高.Yp[0];
                             }
                             else
                             {
@@ -246,8 +244,8 @@ namespace PLCEx.DispensingEx
                                 {
                                     this.AxisA[i].DotPosition[AxisPosNum.临时.Value] = this.Go_A;
                                 }
-                                this.AxisX1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_X1 - ccdpos_视觉检测.Xp.FixedElementField;
-                                this.AxisY1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y1 - ccdpos_视觉检测.Yp.FixedElementField;
+                                this.AxisX1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_X1 - ccdpos_视觉检测.Xp[0];
+                                this.AxisY1[i].DotPosition[AxisPosNum.临时.Value] = this.Go_Y1 - ccdpos_视觉检测.Yp[0];
                             }
                             else
                             {
@@ -262,7 +260,7 @@ namespace PLCEx.DispensingEx
                 // The temporary move uses the X/Z pair chosen by the last accepted target. Through
                 // the flag set here, the opposite Z and the other side's C and A are passed to the
                 // move.
-                this.Dot_RunEx(this.AxisX[this.XZ_AxisNum], this.AxisY[i], this.AxisZ[this.XZ_AxisNum], this.AxisC[i], this.AxisA[i], this.AxisX1[i], this.AxisY1[i], this.AxisZ[1 - this.XZ_AxisNum], this.AxisC[1 - i], this.AxisA[1 - i], true, AxisPosNum.临时.Value,
+                Dot_RunEx(this.AxisX[this.XZ_AxisNum], this.AxisY[i], this.AxisZ[this.XZ_AxisNum], this.AxisC[i], this.AxisA[i], this.AxisX1[i], this.AxisY1[i], this.AxisZ[1 - this.XZ_AxisNum], this.AxisC[1 - i], this.AxisA[1 - i], true, AxisPosNum.临时.Value,
                   (PLC.Manual[ProgramNum] && PLC.回零完成[ProgramNum] && !this.定位运行 && !this.点胶运行 && !this.AOI运行 && !this.擦胶运行 && !this.校准运行) && manualReady, this.Go(i));
                 // A locate test needs the unit enabled, a free machine and vacuum on, and it
                 // always uses panel pattern 0.
@@ -384,7 +382,7 @@ namespace PLCEx.DispensingEx
                 this.平台[i].Panel[0].Vacuum.Ex(PLC.空跑模式.Value, PLC.Manual[ProgramNum], this.平台真空X[i].Value, this.平台真空Sensor[i].Value, 2u, 2u, 20u, YK_Controler.Card.EmgTime.Out, 200u, true);
                 // The vacuum outputs are set to keep their state and are addressed from the
                 // group's vacuum base plus the platform index.
-                YK_Controler.Card.ControlerY[(int)(YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].VacuumYNo.FixedElementField + i)].Y_Keep = true;
+                YK_Controler.Card.ControlerY[(int)(YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].VacuumYNo[0] + i)].Y_Keep = true;
                 this.平台真空Y[i].Value = this.平台[i].Panel[0].Vacuum.Valve;
                 // In dry-run mode the logical valve still follows, but the physical output stays
                 // off.

@@ -2,7 +2,7 @@ namespace PLCEx.DispensingEx
 {
     using Data.Main;
     using Data.Mem;
-    using Data.PLC;
+    using Data;
     using YKM;
     using Data.Main.BaseStructure;
 
@@ -339,7 +339,7 @@ namespace PLCEx.DispensingEx
             if (PLC.DN(Run)) PLC.DotBusy = false;
             if (Run && 校准流程.U == 0)
             {
-                PLC.Alm[27, 0] = false;
+                PLC.Alm[27, (byte)GroupIndex] = false;
                 校准流程[0] = true;
                 PLC.DotBusy = true;
             }

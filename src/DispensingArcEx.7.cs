@@ -3,7 +3,6 @@ using PLCEx.Data;
 using PLCEx.Data.Mem;
 using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
-using PLCEx.Data.Main.Motion;
 using PLCEx.YKM;
 using PanelState = PLCEx.Data.Main.BaseStructure.UnitObject_Base.PanelState;
 
@@ -187,11 +186,11 @@ namespace PLCEx.DispensingEx
                     // There is a dead band of ±0.05, and each cycle moves the position by at most
                     // 0.01. Example: Yp = 0.08 takes L取料位置 from 10.00 to 9.99. Yp = -0.03 changes
                     // nothing.
-                    if (YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].CCD_Pos.Yp.FixedElementField > 0.05)
+                    if (YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].CCD_Pos.Yp[0] > 0.05)
                     {
                         L取料位置[Num].Value -= 0.01;
                     }
-                    else if (YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].CCD_Pos.Yp.FixedElementField < -0.05)
+                    else if (YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].CCD_Pos.Yp[0] < -0.05)
                     {
                         L取料位置[Num].Value += 0.01;
                     }

@@ -120,6 +120,15 @@ namespace PLCEx.DispensingEx
             public ArrayMem<double> Y;
             /// <summary>Z偏移</summary>
             public ArrayMem<double> Z;
+            /// <summary>构造偏移结构: binds it to its group record, stores the count there, and gives tables of that size</summary>
+            public unsafe MoveOffsetPosition(int GroupIndex, int Count)
+            {
+                this.GroupIndex = GroupIndex;
+                YK_Controler.DisBase.Bit_Base[GroupIndex].MoveOffsetCount = Count;
+                X = new ArrayMem<double>(Count);
+                Y = new ArrayMem<double>(Count);
+                Z = new ArrayMem<double>(Count);
+            }
             /// <summary>点位个数</summary>
             public unsafe int Count { get => YK_Controler.DisBase.Bit_Base[GroupIndex].MoveOffsetCount; }
             /// <summary>编码(0-31:轨迹,31-64:区间)</summary>

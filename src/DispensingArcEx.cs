@@ -2,9 +2,6 @@ using PLCEx.Data;
 using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
 using PLCEx.Data.Mem;
-using PLCEx.ExDetection;
-using PLCEx.Manual;
-using PLCEx.TaskFlow;
 using PLCEx.YKM;
 
 namespace PLCEx.DispensingEx

@@ -1,3 +1,4 @@
+using PLCEx.Data.Main.BaseStructure;
 using PLCEx.YKM;
 
 namespace PLCEx.DispensingEx
@@ -41,6 +42,50 @@ namespace PLCEx.DispensingEx
         #endregion
 
 
+
+        #region 功能配置
+        /// <summary>
+        /// 双Y平台
+        /// </summary>
+        public unsafe bool IsDoubleY => YK_Controler.DisBase.Bit_Base[GroupIndex].IsDoubleY;
+
+        /// <summary>
+        /// 拼板(双极片)
+        /// </summary>
+        public unsafe bool IsDoublePanle => YK_Controler.DisBase.Bit_Base[GroupIndex].IsDoublePanle;
+
+        /// <summary>
+        /// 平台升降气缸
+        /// </summary>
+        public unsafe bool IsPlatformCylinder => YK_Controler.DisBase.Bit_Base[GroupIndex].IsPlatformCylinder;
+
+        /// <summary>
+        /// UV固化
+        /// </summary>
+        public unsafe bool IsUV => YK_Controler.DisBase.Bit_Base[GroupIndex].IsUV;
+
+        /// <summary>
+        /// UV升降气缸
+        /// </summary>
+        public unsafe bool IsUVCylinder => YK_Controler.DisBase.Bit_Base[GroupIndex].IsUVCylinder;
+
+        /// <summary>
+        /// 擦胶
+        /// </summary>
+        public unsafe bool IsCJ => YK_Controler.DisBase.Bit_Base[GroupIndex].IsCJ;
+
+        /// <summary>
+        /// 擦胶气缸
+        /// </summary>
+        public unsafe bool IsCJCylinder => YK_Controler.DisBase.Bit_Base[GroupIndex].IsCJCylinder;
+        #endregion
+
+        #region 相机结果
+        /// <summary>
+        /// 相机结果: this group's CCD result in its Bit_Base slot, reached by pointer.
+        /// </summary>
+        public unsafe CCDPosition* CCD_Pos => &YK_Controler.DisBase.Bit_Base[GroupIndex].CCD_Pos;
+        #endregion
 
         #region 等待位Z
         /// <summary>
@@ -235,15 +280,15 @@ namespace PLCEx.DispensingEx
         /// </summary>
         public unsafe double GroupPositionX
         {
-            // FixedElementField is the first element of the fixed-size GroupPosition buffer, so
+            // GroupPosition[0] is the first element of the fixed-size GroupPosition buffer, so
             // this property only reads and writes element 0.
-            get => YK_Controler.DisBase.Bit_Base[GroupIndex].GroupPosition.FixedElementField;
+            get => YK_Controler.DisBase.Bit_Base[GroupIndex].GroupPosition[0];
             set
             {
                 // Only element 0 of GroupPosition is compared and written. Any other elements of
                 // the buffer stay as they are.
-                if (YK_Controler.DisBase.Bit_Base[GroupIndex].GroupPosition.FixedElementField != value)
-                    YK_Controler.DisBase.Bit_Base[GroupIndex].GroupPosition.FixedElementField = value;
+                if (YK_Controler.DisBase.Bit_Base[GroupIndex].GroupPosition[0] != value)
+                    YK_Controler.DisBase.Bit_Base[GroupIndex].GroupPosition[0] = value;
             }
         }
         #endregion

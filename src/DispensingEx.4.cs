@@ -89,6 +89,51 @@ namespace PLCEx.DispensingEx
             #endregion
         }
         /// <summary>
+        /// The mirror of the vacuum-only InitPlatformA for the second platform (slot 1) of a
+        /// double-Y machine.
+        /// </summary>
+        public unsafe void InitPlatformB(double VacuumB1AddrX, int VacuumB1YNo, double VacuumDestroyBAddrY, UnitObject Platform)
+        {
+            YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumAddrX[1] = VacuumB1AddrX;
+
+            #region 平台 真空
+            YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumYNo[1] = VacuumB1YNo;
+
+            YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumDestroyAddrY[1] = VacuumDestroyBAddrY;
+            平台[1] = Platform;
+
+            平台真空Sensor[1][0] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumAddrX[1]);
+            平台真空Y[1][0] = new BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumYNo[1]].Addr.Addr + 200);
+            平台真空Y_Out[1][0] = new BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumYNo[1]].Addr.Addr + 0);
+            平台真空破坏Y[1] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumDestroyAddrY[1]);
+            #endregion
+        }
+        /// <summary>
+        /// The mirror of the InitPlatformA with the platform lift, for slot 1.
+        /// </summary>
+        public unsafe void InitPlatformB(double VacuumB1AddrX, int VacuumB1YNo, double VacuumDestroyBAddrY, double LiftingSensor1BAddrX, double LiftingSensor2BAddrX, double LiftingBAddrY, UnitObject Platform)
+        {
+            YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumAddrX[1] = VacuumB1AddrX;
+
+            #region 平台 真空
+            YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumYNo[1] = VacuumB1YNo;
+
+            YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumDestroyAddrY[1] = VacuumDestroyBAddrY;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].LiftingSensor1AddrX[1] = LiftingSensor1BAddrX;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].LiftingSensor2AddrX[1] = LiftingSensor2BAddrX;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].LiftingAddrY[1] = LiftingBAddrY;
+            平台[1] = Platform;
+
+            平台真空Sensor[1][0] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumAddrX[1]);
+            平台真空Y[1][0] = new BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumYNo[1]].Addr.Addr + 200);
+            平台真空Y_Out[1][0] = new BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumYNo[1]].Addr.Addr + 0);
+            平台真空破坏Y[1] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].VacuumDestroyAddrY[1]);
+            平台升降Sensor1[1] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].LiftingSensor1AddrX[1]);
+            平台升降Sensor2[1] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].LiftingSensor2AddrX[1]);
+            平台升降Y[1] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].LiftingAddrY[1]);
+            #endregion
+        }
+        /// <summary>
         /// Lamp without a lift: IsUVCylinder is cleared so the shared settings mark this station as
         /// having no UV lift, and only the lamp output is built.
         /// </summary>
@@ -115,6 +160,33 @@ namespace PLCEx.DispensingEx
             固化升降Sensor2[0] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingSensor2AddrX[0]);
             固化升降Y[0] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingAddrY[0]);
             UVY[0] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UV_AddrY[0]);
+        }
+
+        /// <summary>
+        /// The mirror of the lamp-only InitUVA for the second UV station (slot 1).
+        /// </summary>
+        public unsafe void InitUVB(double UVB_AddrY)
+        {
+            YK_Controler.DisBase.Bit_Base[GroupIndex].IsUVCylinder = false;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].UV_AddrY[1] = UVB_AddrY;
+            UVY[1] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UV_AddrY[1]);
+        }
+        /// <summary>
+        /// The mirror of the InitUVA with a lift cylinder, for slot 1.
+        /// </summary>
+        public unsafe void InitUVB(double UVLiftingSensor1BAddrX, double UVLiftingSensor2BAddrX, double UVLiftingBAddrY, double UVB_AddrY, Cylinder UVBCylinder)
+        {
+            YK_Controler.DisBase.Bit_Base[GroupIndex].IsUVCylinder = true;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingSensor1AddrX[1] = UVLiftingSensor1BAddrX;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingSensor2AddrX[1] = UVLiftingSensor2BAddrX;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingAddrY[1] = UVLiftingBAddrY;
+            YK_Controler.DisBase.Bit_Base[GroupIndex].UV_AddrY[1] = UVB_AddrY;
+            UVCylinder[1] = UVBCylinder;
+
+            固化升降Sensor1[1] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingSensor1AddrX[1]);
+            固化升降Sensor2[1] = new BoolClass(PLC.WXBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingSensor2AddrX[1]);
+            固化升降Y[1] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UVLiftingAddrY[1]);
+            UVY[1] = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].UV_AddrY[1]);
         }
 
         /// <summary>
@@ -149,6 +221,51 @@ namespace PLCEx.DispensingEx
             擦胶气缸Y = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].CjCylinderAddrY);
             擦胶电机Y = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].CjMotorAddrY);
             喷液Y = new BoolClass(PLC.WYBase, YK_Controler.DisBase.Bit_Base[GroupIndex].CjJettingAddrY);
+        }
+
+        /// <summary>
+        /// Fills the numbered axis points the routines move to from the DT parameters that name
+        /// them. 检测1 is the reference of the platform and panel Cam_S chose (AxisCamY_Num,
+        /// PanleCamAB), panel B lying L间距 beyond panel A. 基准A1 to 基准B2 are platform A panel 1/2
+        /// and platform B panel 1/2. Y takes its pick-up, unload and cure points plus their offsets,
+        /// per platform.
+        /// </summary>
+        public virtual void CenPos()
+        {
+            WaitPos_Z = LZ等待位置.Value;
+            CamPos_Z = LZ相机位置.Value;
+            DisPos_Z = LZ点胶位置.Value;
+            //--X--//
+            AxisX.DotPosition[AxisPosNum.检测1.Value] = L基准X[AxisCamY_Num].Value + PanleCamAB * L间距.Value;
+            AxisX.DotPosition[AxisPosNum.擦胶.Value] = L擦胶X.Value;
+            AxisX.DotPosition[AxisPosNum.排胶.Value] = L排胶X.Value;
+            for (int num = 0; num < 2; num++)
+            {
+                AxisX.DotPosition[AxisPosNum.校准.Value + num] = L校准位置X.Value;
+                for (int panel = 0; panel < 2; panel++)
+                {
+                    AxisX.DotPosition[AxisPosNum.基准A1.Value + num * 2 + panel] = L基准X[num].Value + panel * L间距.Value;
+                    if (AxisCamX != null) AxisCamX.DotPosition[AxisPosNum.基准A1.Value + num * 2 + panel] = L基准X[num].Value + panel * L间距.Value;
+                }
+            }
+            //--Z--//
+            if (AxisZ != null)
+            {
+                AxisZ.DotPosition[AxisPosNum.等待.Value] = LZ等待位置.Value;
+                AxisZ.DotPosition[AxisPosNum.擦胶.Value] = L擦胶Z.Value;
+                AxisZ.DotPosition[AxisPosNum.排胶.Value] = L排胶Z.Value;
+                AxisZ.DotPosition[AxisPosNum.校准.Value] = L校准位置Z.Value;
+                AxisZ.DotPosition[AxisPosNum.校准.Value + 1] = L校准位置Z.Value;
+            }
+            //--Y--//
+            for (int num = 0; num < 2; num++)
+            {
+                YK_Axis Y = AxisYx.Count > num ? AxisYx[num] : (num == 0 ? AxisY : null);
+                if (Y == null) continue;
+                Y.DotPosition[AxisPosNum.取料.Value] = L取料位置[num].Value + L取料位置Offset[num].Value;
+                Y.DotPosition[AxisPosNum.放料.Value] = L放料位置[num].Value + L放料位置Offset[num].Value;
+                Y.DotPosition[AxisPosNum.固化.Value] = L固化位置[num].Value + L固化位置Offset[num].Value;
+            }
         }
         #endregion
     }

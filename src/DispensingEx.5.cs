@@ -1,5 +1,5 @@
 using PLCEx.Data;
-using PLCEx.SYTARIX;
+using PLCEx.YKM;
 using PLCEx.Data.Main;
 using PLCEx.Data.Mem;
 
@@ -50,11 +50,11 @@ namespace PLCEx.DispensingEx
                         // dispensing, camera, wipe or either calibration running, the cylinders
                         // safe, and Z at or below its DotPosition. If any of them fails, no move
                         // is started for that request.
-                        YK_Controler.Dot_PRun(AxisY, AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 取料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisY, AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 取料位置X[0].Value);
                         // The pick-up and unload requests are handled one after the other within
                         // the same pass, each with its own reached flag.
                         取料位置Y[0].Value = AxisY.DotFlag(AxisPosNum.取料.Value);
-                        YK_Controler.Dot_PRun(AxisY, AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 放料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisY, AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 放料位置X[0].Value);
                         放料位置Y[0].Value = AxisY.DotFlag(AxisPosNum.放料.Value);
                         if (IsUV)
                         {
@@ -62,7 +62,7 @@ namespace PLCEx.DispensingEx
                             // table's own Y axis.
                             if (平台[0].Axiss == null)
                             {
-                                YK_Controler.Dot_PRun(AxisY, AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 固化位置X[0].Value);
+                                YK_Controler.Dot_PRun(AxisY, AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 固化位置X[0].Value);
                                 固化位置Y[0].Value = AxisY.DotFlag(AxisPosNum.固化.Value);
                             }
                             else
@@ -99,17 +99,17 @@ namespace PLCEx.DispensingEx
                         break;
                     // In the AC layout, Y, A and C move together to the same numbered point.
                     case TableMode.XYZAC:
-                        YK_Controler.Dot_PRun(AxisY, AxisA, AxisC, AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 取料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisY, AxisA, AxisC, AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 取料位置X[0].Value);
                         // The position counts as reached only when all three axes report the
                         // point, so one lagging axis keeps the flag false.
                         取料位置Y[0].Value = AxisY.DotFlag(AxisPosNum.取料.Value) && AxisA.DotFlag(AxisPosNum.取料.Value) && AxisC.DotFlag(AxisPosNum.取料.Value);
-                        YK_Controler.Dot_PRun(AxisY, AxisA, AxisC, AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 放料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisY, AxisA, AxisC, AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 放料位置X[0].Value);
                         放料位置Y[0].Value = AxisY.DotFlag(AxisPosNum.放料.Value) && AxisA.DotFlag(AxisPosNum.放料.Value) && AxisC.DotFlag(AxisPosNum.放料.Value);
                         if (IsUV)
                         {
                             if (平台[0].Axiss == null)
                             {
-                                YK_Controler.Dot_PRun(AxisY, AxisA, AxisC, AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 固化位置X[0].Value);
+                                YK_Controler.Dot_PRun(AxisY, AxisA, AxisC, AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 固化位置X[0].Value);
                                 固化位置Y[0].Value = AxisY.DotFlag(AxisPosNum.固化.Value);
                             }
                             else
@@ -144,15 +144,15 @@ namespace PLCEx.DispensingEx
                     case TableMode.XYZ:
                     case TableMode.Y_XZC:
                         // Table one uses AxisYx[0] with request and flag index 0.
-                        YK_Controler.Dot_PRun(AxisYx[0], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 取料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisYx[0], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 取料位置X[0].Value);
                         取料位置Y[0].Value = AxisYx[0].DotFlag(AxisPosNum.取料.Value);
-                        YK_Controler.Dot_PRun(AxisYx[0], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 放料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisYx[0], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 放料位置X[0].Value);
                         放料位置Y[0].Value = AxisYx[0].DotFlag(AxisPosNum.放料.Value);
                         // Table two uses AxisYx[1] with index 1 and is gated by its own cylinder
                         // entry, 气缸安全[1].
-                        YK_Controler.Dot_PRun(AxisYx[1], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition, 取料位置X[1].Value);
+                        YK_Controler.Dot_PRun(AxisYx[1], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 取料位置X[1].Value);
                         取料位置Y[1].Value = AxisYx[1].DotFlag(AxisPosNum.取料.Value);
-                        YK_Controler.Dot_PRun(AxisYx[1], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition, 放料位置X[1].Value);
+                        YK_Controler.Dot_PRun(AxisYx[1], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 放料位置X[1].Value);
                         放料位置Y[1].Value = AxisYx[1].DotFlag(AxisPosNum.放料.Value);
                         // Each table's cure move is chosen separately, by whether its own platform
                         // axis exists.
@@ -160,7 +160,7 @@ namespace PLCEx.DispensingEx
                         {
                             if (平台[0].Axiss == null)
                             {
-                                YK_Controler.Dot_PRun(AxisYx[0], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 固化位置X[0].Value);
+                                YK_Controler.Dot_PRun(AxisYx[0], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 固化位置X[0].Value);
                                 固化位置Y[0].Value = AxisYx[0].DotFlag(AxisPosNum.固化.Value);
                             }
                             else
@@ -183,7 +183,7 @@ namespace PLCEx.DispensingEx
                             }
                             if (平台[1].Axiss == null)
                             {
-                                YK_Controler.Dot_PRun(AxisYx[1], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 固化位置X[1].Value);
+                                YK_Controler.Dot_PRun(AxisYx[1], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 固化位置X[1].Value);
                                 固化位置Y[1].Value = AxisYx[1].DotFlag(AxisPosNum.固化.Value);
                             }
                             else
@@ -209,21 +209,21 @@ namespace PLCEx.DispensingEx
                     case TableMode.XYZAC:
                         // With two AC tables, each Y moves with its own A and C, taken from the
                         // same index.
-                        YK_Controler.Dot_PRun(AxisYx[0], AxisAx[0], AxisCx[0], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 取料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisYx[0], AxisAx[0], AxisCx[0], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 取料位置X[0].Value);
                         // As with a single table, the point is reached only when Y, A and C all
                         // report it.
                         取料位置Y[0].Value = AxisYx[0].DotFlag(AxisPosNum.取料.Value) && AxisAx[0].DotFlag(AxisPosNum.取料.Value) && AxisCx[0].DotFlag(AxisPosNum.取料.Value);
-                        YK_Controler.Dot_PRun(AxisYx[0], AxisAx[0], AxisCx[0], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 放料位置X[0].Value);
+                        YK_Controler.Dot_PRun(AxisYx[0], AxisAx[0], AxisCx[0], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 放料位置X[0].Value);
                         放料位置Y[0].Value = AxisYx[0].DotFlag(AxisPosNum.放料.Value) && AxisAx[0].DotFlag(AxisPosNum.放料.Value) && AxisCx[0].DotFlag(AxisPosNum.放料.Value);
-                        YK_Controler.Dot_PRun(AxisYx[1], AxisAx[1], AxisCx[1], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition, 取料位置X[1].Value);
+                        YK_Controler.Dot_PRun(AxisYx[1], AxisAx[1], AxisCx[1], AxisPosNum.取料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 取料位置X[1].Value);
                         取料位置Y[1].Value = AxisYx[1].DotFlag(AxisPosNum.取料.Value) && AxisAx[1].DotFlag(AxisPosNum.取料.Value) && AxisCx[1].DotFlag(AxisPosNum.取料.Value);
-                        YK_Controler.Dot_PRun(AxisYx[1], AxisAx[1], AxisCx[1], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition, 放料位置X[1].Value);
+                        YK_Controler.Dot_PRun(AxisYx[1], AxisAx[1], AxisCx[1], AxisPosNum.放料.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 放料位置X[1].Value);
                         放料位置Y[1].Value = AxisYx[1].DotFlag(AxisPosNum.放料.Value) && AxisAx[1].DotFlag(AxisPosNum.放料.Value) && AxisCx[1].DotFlag(AxisPosNum.放料.Value);
                         if (IsUV)
                         {
                             if (平台[0].Axiss == null)
                             {
-                                YK_Controler.Dot_PRun(AxisYx[0], AxisAx[0], AxisCx[0], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 固化位置X[0].Value);
+                                YK_Controler.Dot_PRun(AxisYx[0], AxisAx[0], AxisCx[0], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 固化位置X[0].Value);
                                 固化位置Y[0].Value = AxisYx[0].DotFlag(AxisPosNum.固化.Value);
                             }
                             else
@@ -244,7 +244,7 @@ namespace PLCEx.DispensingEx
                             }
                             if (平台[1].Axiss == null)
                             {
-                                YK_Controler.Dot_PRun(AxisYx[1], AxisAx[1], AxisCx[1], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[0] && AxisZ.Position <= AxisZ.DotPosition, 固化位置X[1].Value);
+                                YK_Controler.Dot_PRun(AxisYx[1], AxisAx[1], AxisCx[1], AxisPosNum.固化.Value, PLC.Manual[ProgramNum, UnitNum] && PLC.DoorClose[ProgramNum, UnitNum] && PLC.回零完成[ProgramNum, UnitNum] && 点胶运行 == false && 相机运行 == false && 擦胶运行 == false && 校准运行[0] == false && 校准运行[1] == false && 气缸安全[1] && AxisZ.Position <= AxisZ.DotPosition[AxisPosNum.等待.Value], 固化位置X[1].Value);
                                 固化位置Y[1].Value = AxisYx[1].DotFlag(AxisPosNum.固化.Value);
                             }
                             else

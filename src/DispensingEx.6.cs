@@ -2,11 +2,6 @@ using PLCEx.YKM;
 using PLCEx.Data;
 using PLCEx.Data.Mem;
 using PLCEx.Data.Main.BaseStructure;
-using PLCEx.YMK.Mem;
-using PLCEx.Data.DeviceType;
-using PLCEx.Base.Data;
-using PLCEx.VisonandPLC;
-using PLCEx;
 
 namespace PLCEx.DispensingEx
 {
@@ -375,9 +370,11 @@ namespace PLCEx.DispensingEx
             if (擦胶流程[6] & Run & EN & !Wait)//吐胶中
             { 
                 YK_Controler.DotMove(AxisX, (int)AxisPosNum.排胶.Value);
-                if (AxisX.DotFlag((int)AxisPosNum.排胶.Value)) 擦胶流程[7] = true; 
-                擦胶流程[6] = false;   
-
+                if (AxisX.DotFlag((int)AxisPosNum.排胶.Value))
+                {
+                    擦胶流程[6] = false;
+                    擦胶流程[7] = true;
+                }
             }
             if (擦胶流程[7] & Run & EN & !Wait)
             {

@@ -4,7 +4,6 @@ using PLCEx.Data;
 using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
 using PLCEx.Data.Mem;
-using PLCEx.Data.Options;
 
 namespace PLCEx.DispensingEx
 {
@@ -278,9 +277,7 @@ namespace PLCEx.DispensingEx
                 AxisC.DotPosition[AxisPosNum.校准.Value] = 120 * 圆心校准计数;
                 YK_Controler.DotMove(AxisC, AxisPosNum.校准.Value);
                 YK_Controler.DotMove(AxisZ, Num + AxisPosNum.校准.Value);
-                // Z is checked against 校准 without Num, while it was moved to Num + 校准, so this
-                // only matches for Num 0.
-                if (AxisC.DotFlag(AxisPosNum.校准.Value) && AxisZ.DotFlag(AxisPosNum.校准.Value))
+                if (AxisC.DotFlag(AxisPosNum.校准.Value) && AxisZ.DotFlag(Num + AxisPosNum.校准.Value))
                 {
                     校准流程[Num][2] = false;
                     校准流程[Num][3] = true;

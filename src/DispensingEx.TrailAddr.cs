@@ -7,13 +7,8 @@ using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
 using PLCEx.YKM;
 
-using Garretor.VisionandPlc;
-using Garretor.VisionandPlc.Plc;
-
 using static PLCEx.Data.PLC;
 using static System.Math;
-using static Garretor.VisionandPlc.AliasFactory;
-using static Garretor.VisionandPlc.Plc.VisionandPlc;
 
 namespace PLCEx.DispensingEx
 {
@@ -30,6 +25,7 @@ namespace PLCEx.DispensingEx
 		public class AxisPosNum//轴位置编号
 		{
 			public ushort Value { get; }
+			private static readonly List<ushort> Item = new List<ushort>();
 			public static readonly AxisPosNum 等待 = new AxisPosNum(0);
 			public static readonly AxisPosNum 基准A1 = new AxisPosNum(1);
 			public static readonly AxisPosNum 基准A2 = new AxisPosNum(2);
@@ -47,7 +43,6 @@ namespace PLCEx.DispensingEx
 			public static readonly AxisPosNum 排胶 = new AxisPosNum(14);
 			public static readonly AxisPosNum 校准 = new AxisPosNum(15);
 			public static readonly AxisPosNum 临时 = new AxisPosNum(31);
-			private static readonly List<ushort> Item = new List<ushort>();
 			/// <summary>
 			/// Registers the value in a static list for the whole process. Creating a second
 			/// instance with a value already in use throws ArgumentException, even from a different
@@ -72,18 +67,30 @@ namespace PLCEx.DispensingEx
 			public DispensingEx Dis;
 			public ArrayMem<Double> X,Y,Z;
 			/// <summary>
+			/// Binds the offsets to their module and stores Count in the module's group base; each
+			/// table holds Count entries.
+			/// </summary>
+			public unsafe MoveOffsetPosition(DispensingEx Dis,Int32 Count)
+			{
+				this.Dis = Dis;
+				YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetCount = Count;
+				X = new ArrayMem<Double>(Count);
+				Y = new ArrayMem<Double>(Count);
+				Z = new ArrayMem<Double>(Count);
+			}
+			/// <summary>
 			/// Reads and writes the offset at the current index Num; they depend on Num staying
 			/// below the arrays' length.
 			/// </summary>
 			public Double CurrentX { get { return X[Num]; } set { X[Num] = value;} }
 			public Double CurrentY { get { return Y[Num]; } set { Y[Num] = value;} }
 			public Double CurrentZ { get { return Z[Num]; } set { Z[Num] = value;} }
-			public Int32 Count => YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetCount;
+			public unsafe Int32 Count => YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetCount;
 			/// <summary>
 			/// Raises NumChange only when the index actually changes, so writing the same value
 			/// again fires no event.
 			/// </summary>
-			public Int32 Num { get { return YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetNum; }set { if(YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetNum!=value) { YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetNum = value; Dis.NumChange?.Invoke(Dis); } } }
+			public unsafe Int32 Num { get { return YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetNum; }set { if(YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetNum!=value) { YK_Controler.DisBase.Bit_Base[(int)Dis.GroupIndex].MoveOffsetNum = value; Dis.NumChange?.Invoke(Dis); } } }
 			/// <summary>
 			/// Zeros entries 0 to Count-1, then sets Num to 0. This fires NumChange if Num was not
 			/// already 0.

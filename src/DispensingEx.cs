@@ -366,8 +366,6 @@ public partial class DispensingEx
 
     public ushort[] N = new ushort[2];
 
-    public static List<DispensingEx> Dis;
-
     public unsafe DispensingEx()
     {
         // The index is the count of groups already in Dis plus StartNum. Dis must be created

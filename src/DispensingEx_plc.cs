@@ -375,6 +375,23 @@ namespace PLCEx.DispensingEx
         }
 
         /// <summary>
+        /// 设置插补轴: tells the card which of the group's kinematic axes (bit 0 X to bit 5 C)
+        /// interpolate, from the axes this group has.
+        /// </summary>
+        public void SetGroupInterAxis()
+        {
+            AxisMask = 0;
+            if (AxisX != null) AxisMask |= 1u << (int)YKE_KIN_AXIS.X;
+            if (AxisY != null || AxisYx.Count > 0) AxisMask |= 1u << (int)YKE_KIN_AXIS.Y;
+            if (AxisZ != null) AxisMask |= 1u << (int)YKE_KIN_AXIS.Z;
+            if (AxisA != null) AxisMask |= 1u << (int)YKE_KIN_AXIS.A;
+            if (AxisB != null) AxisMask |= 1u << (int)YKE_KIN_AXIS.B;
+            if (AxisC != null) AxisMask |= 1u << (int)YKE_KIN_AXIS.C;
+            YKE_RESULT_CODE M = ProCon.YKM_SetGroupInterAxis(0, GroupIndex, AxisMask);
+            PLC.ErrProcess("YKM_SetGroupInterAxis", M);
+        }
+
+        /// <summary>
         /// 组轴急停
         /// </summary>
         public void StopAllAxis()
@@ -458,6 +475,29 @@ namespace PLCEx.DispensingEx
 
             YKE_RESULT_CODE M = ProCon.YKM_SetAxisProfileModulo(0, AxisC.Num, axis_profile_modulo);
             PLC.ErrProcess("YKM_SetAxisProfileModulo", M);
+        }
+
+        /// <summary>
+        /// The HMI's jog buttons, plus (_P) and minus (_N) for each TCP axis.
+        /// </summary>
+        public bool JogX_P, JogX_N, JogY_P, JogY_N, JogZ_P, JogZ_N, JogA_P, JogA_N, JogB_P, JogB_N, JogC_P, JogC_N;
+
+        /// <summary>
+        /// 组点动: jogs one TCP axis of the group toward Target.
+        /// </summary>
+        public void JogMove(YKE_KIN_AXIS Axis, double Speed, double Target)
+        {
+            YKE_RESULT_CODE M = ProCon.YKM_GroupJogMove(0, GroupIndex, Axis, Speed, Target);
+            PLC.ErrProcess("YKM_GroupJogMove", M);
+        }
+
+        /// <summary>
+        /// 组点动停止
+        /// </summary>
+        public void JogStop()
+        {
+            YKE_RESULT_CODE M = ProCon.YKM_GroupJogStop(0, GroupIndex);
+            PLC.ErrProcess("YKM_GroupJogStop", M);
         }
 
         /// <summary>

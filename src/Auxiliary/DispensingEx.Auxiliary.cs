@@ -6,7 +6,6 @@ using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
 using PLCEx.YKM;
 using static PLCEx.Data.PLC;
-using static Garretor.VisionandPlc.AliasFactory;
 
 namespace PLCEx.DispensingEx.Auxiliary
 {
@@ -144,6 +143,10 @@ namespace PLCEx.DispensingEx
             OutVacuum2 = 5,
             OutSafety1 = 6,
             OutSafety2 = 7,
+            // The dispensing workstation gate of platform Num is P1 + Num and P4 + Num, the same
+            // safety bits that PT_S and YXJZ read as (Transport_BType)(2 + Num) and (6 + Num).
+            P1DispensingWorkstation = InSafety1,
+            P4DispensingWorkstation = OutSafety1,
         }
         public enum Dis_BType
         {
