@@ -88,9 +88,9 @@ namespace PLCEx.Data
             return last;
         }
 
-        public static bool DF(bool Value, [CallerFilePath] string File = "", [CallerLineNumber] int Line = 0) => Value && !Previous(Value, File, Line);
+        public static bool DF(bool Value, [CallerFilePath] string File = "", [CallerLineNumber] int Line = 0) => !Previous(Value, File, Line) && Value;
 
-        public static bool DN(bool Value, [CallerFilePath] string File = "", [CallerLineNumber] int Line = 0) => !Value && Previous(Value, File, Line);
+        public static bool DN(bool Value, [CallerFilePath] string File = "", [CallerLineNumber] int Line = 0) => Previous(Value, File, Line) && !Value;
 
         public static bool DFN(bool Value, [CallerFilePath] string File = "", [CallerLineNumber] int Line = 0) => Value != Previous(Value, File, Line);
 
