@@ -51,7 +51,7 @@ namespace PLCEx.Data.Mem
         public bool Off { get; private set; }
         public bool ALM { get; private set; }
         private bool LastButton;
-        private double MismatchSince = double.NaN;
+        private readonly TimerBase AlmTimer = new TimerBase();
 
         /// <summary>The two delays and the last time are taken as the host's settings and not used here.</summary>
         public void Ex_S(bool Manual, bool Button, bool SensorOn, bool SensorOff, uint OnDelay, uint OffDelay, bool EN, uint AlmTime, uint HoldTime, Cylinder_Type Type = Cylinder_Type.普通型)
@@ -60,14 +60,8 @@ namespace PLCEx.Data.Mem
             LastButton = Button;
             On = Valve && SensorOn;
             Off = !Valve && SensorOff;
-            if (!EN || On || Off)
-            {
-                MismatchSince = double.NaN;
-                ALM = false;
-                return;
-            }
-            if (double.IsNaN(MismatchSince)) MismatchSince = PLC.Clock;
-            ALM = PLC.Clock - MismatchSince >= AlmTime * 10.0;
+            AlmTimer.Tim(EN && !On && !Off, AlmTime);
+            ALM = AlmTimer.Out;
         }
     }
 
@@ -84,7 +78,8 @@ namespace PLCEx.Data.Mem
         public bool On { get; private set; }
         public bool ValveEx { get; private set; }
         private bool LastButton, LastValve;
-        private double ValveOffAt = double.NaN, WaitingSince = double.NaN;
+        private double ValveOffAt = double.NaN;
+        private readonly TimerBase AlmTimer = new TimerBase();
 
         /// <summary>The two delays and the last flag are taken as the host's settings and not used here.</summary>
         public void Ex(bool DryRun, bool Manual, bool Button, bool Sensor, uint OnDelay, uint OffDelay, uint BreakTime, bool EN, uint AlmTime, bool Hold = false)
@@ -95,13 +90,8 @@ namespace PLCEx.Data.Mem
             if (LastValve && !Valve) ValveOffAt = PLC.Clock;
             LastValve = Valve;
             ValveEx = !Valve && PLC.Clock - ValveOffAt < BreakTime * 10.0;
-            if (!EN || !Valve || On)
-            {
-                WaitingSince = double.NaN;
-                return;
-            }
-            if (double.IsNaN(WaitingSince)) WaitingSince = PLC.Clock;
-            if (PLC.Clock - WaitingSince >= AlmTime * 10.0) ALM_On = true;
+            AlmTimer.Tim(EN && Valve && !On, AlmTime);
+            if (AlmTimer.Out) ALM_On = true;
         }
     }
 
