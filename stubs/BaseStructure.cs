@@ -171,8 +171,8 @@ namespace PLCEx.Data.Main.BaseStructure
         /// Panel states, numbered so that each automatic hand-over connects.
         /// 0 empty: 无, 等待, PanelState_NONE (DispensingArcAoiEx's 0).
         /// 1 loaded: 定位开始, 点胶定位开始, 满片, 未固化 (DispensingArcAoiEx's 1).
-        /// 2 located: 视觉成功, MaterialDetection_OK.
-        /// 3 dispensed: 点胶完成, CCDPos_OK, AOI开始, AoI检测开始.
+        /// 2 located: 视觉成功, MaterialDetection_OK, AoI检测开始 (the manual AOI and path tests start here).
+        /// 3 dispensed: 点胶完成, CCDPos_OK, AOI开始.
         /// 4, 5 first and second cure pass: 固化未OK, 固化OK.
         /// 99 完成: the first finished state; every state from here on is unloaded.
         /// 100 NG: NG, PanelState_NG (DispensingArcAoiEx's 100).
@@ -183,8 +183,8 @@ namespace PLCEx.Data.Main.BaseStructure
         {
             无 = 0, 等待 = 0, PanelState_NONE = 0,
             定位开始 = 1, 点胶定位开始 = 1, 满片 = 1, 未固化 = 1,
-            视觉成功 = 2, MaterialDetection_OK = 2,
-            点胶完成 = 3, CCDPos_OK = 3, AOI开始 = 3, AoI检测开始 = 3,
+            视觉成功 = 2, MaterialDetection_OK = 2, AoI检测开始 = 2,
+            点胶完成 = 3, CCDPos_OK = 3, AOI开始 = 3,
             固化未OK = 4,
             固化OK = 5,
             完成 = 99,
