@@ -77,12 +77,6 @@ namespace Dispensing.Tests
             foreach (int b in new[] { 2, 3, 6, 7 }) PLC.LW[TCH][b] = On;
         }
 
-        private static List<T> Trace<T>(List<T> List, T Value)
-        {
-            if (List.Count == 0 || !EqualityComparer<T>.Default.Equals(List[^1], Value)) List.Add(Value);
-            return List;
-        }
-
         private static TT[] Takt(int Num) => DispensingArcEx.TackTimeBase.Records.Where(r => r.Num == Num).Select(r => r.Type).ToArray();
 
         /// <summary>The automatic cycle with the unloader: it takes a finished panel (vacuum off) at the unload point.</summary>
@@ -94,7 +88,7 @@ namespace Dispensing.Tests
             PanelObject p = a.平台[0].Panel[0];
             p.Vacuum.Valve = true;
             List<PS> states = new List<PS>();
-            Host.RunUntil(() => Trace(states, p.PanelState).Count > 0 && Takt(0).Contains(TT.到达接料位), Work(a, () =>
+            Host.RunUntil(() => Host.Trace(states, p.PanelState).Count > 0 && Takt(0).Contains(TT.到达接料位), Work(a, () =>
             {
                 if (p.Vacuum.Valve && p.PanelState >= PS.完成 && a.AxisY[0].DotFlag(Pos.放料.Value)) p.Vacuum.Valve = false;
             }), 500);
@@ -246,7 +240,7 @@ namespace Dispensing.Tests
             Action w = Work(a, () =>
             {
                 string xz = a.AxisX[1].Position + "/" + a.AxisZ[1].Position;
-                Trace(path, xz);
+                Host.Trace(path, xz);
                 bool[] on = { a.点胶_ON, a.擦胶气缸.Valve, a.擦胶电机Y.Value };
                 for (int i = 0; i < 3; i++) if (on[i]) at[i].Add(xz);
             });
@@ -334,7 +328,7 @@ namespace Dispensing.Tests
             a.D自动增压间隔时间.Value = 10;
             List<double> p = new List<double>();
             int scans = 0;
-            Host.Run(60, () => { w(); if (Trace(p, a.D点胶压力.Value).Count == 2 && scans == 0) scans = (int)(PLC.Clock / 10); });
+            Host.Run(60, () => { w(); if (Host.Trace(p, a.D点胶压力.Value).Count == 2 && scans == 0) scans = (int)(PLC.Clock / 10); });
             Assert.Equal(new[] { 1.0, 1.3, 1.5 }, p);
             Assert.InRange(scans, 11, 14);
         }
@@ -421,7 +415,7 @@ namespace Dispensing.Tests
             PLC.Alm[27, (int)G] = true;
             List<double> c = new List<double>();
             a.圆心校准X[1].Value = true;
-            Host.RunUntil(() => Trace(c, a.AxisC[1].Position).Count > 0 && !a.圆心校准运行[1], w, 300);
+            Host.RunUntil(() => Host.Trace(c, a.AxisC[1].Position).Count > 0 && !a.圆心校准运行[1], w, 300);
             Assert.Equal(new double[] { 0, 120, 240 }, c);
             Assert.Equal(new[] { 302.0, 59 }, new[] { a.L基准X[1].Value, a.L基准Y[1].Value });
             Assert.Equal(new[] { 100.0, 40 }, new[] { a.L基准X[0].Value, a.L基准Y[0].Value });

@@ -43,13 +43,6 @@ namespace Dispensing.Tests
             return d;
         }
 
-        private static List<double> Visits(List<double> Values)
-        {
-            List<double> result = new List<double>();
-            foreach (double v in Values) if (result.Count == 0 || result[^1] != v) result.Add(v);
-            return result;
-        }
-
         [Fact]
         public void Init_PutsOptionsInTheRecordAndBindsTheGivenAddresses()
         {
@@ -304,10 +297,10 @@ namespace Dispensing.Tests
                 motor |= d.擦胶电机;
                 d.擦胶电机 = false;
                 d.喷液_ON = false;
-                xs.Add(d.AxisX.Position);
+                Host.Trace(xs, d.AxisX.Position);
             });
             Assert.True(motor);
-            Assert.Equal(new double[] { 0, 95, 105, 95, 105, 95 }, Visits(xs));
+            Assert.Equal(new double[] { 0, 95, 105, 95, 105, 95 }, xs);
             Assert.Equal(5, d.AxisZ.Position);
             Assert.Equal(0, d.擦胶流程.U);
         }
@@ -330,9 +323,9 @@ namespace Dispensing.Tests
                 d.擦胶电机 = false;
                 d.喷液_ON = false;
                 if (d.点胶_ON) dispensing++;
-                xs.Add(d.AxisX.Position);
+                Host.Trace(xs, d.AxisX.Position);
             });
-            Assert.Equal(new double[] { 0, 150, 100 }, Visits(xs));
+            Assert.Equal(new double[] { 0, 150, 100 }, xs);
             Assert.InRange(dispensing, 19, 22);
             Assert.False(d.擦胶吐胶 || d.点胶_ON);
         }
@@ -395,10 +388,10 @@ namespace Dispensing.Tests
                 d.Needle_CJ(d.AxisX, d.AxisZ, false, true, ref run);
                 sprayed |= d.喷液_ON;
                 d.喷液_ON = false;
-                zs.Add(d.AxisZ.Position);
+                Host.Trace(zs, d.AxisZ.Position);
             });
             Assert.True(sprayed);
-            Assert.Equal(new double[] { 0, 5, 40, 37, 5 }, Visits(zs));
+            Assert.Equal(new double[] { 0, 5, 40, 37, 5 }, zs);
             Assert.True(d.擦胶电机);
             Assert.False(d.点胶_ON);
         }
@@ -484,9 +477,9 @@ namespace Dispensing.Tests
             {
                 d.CenPos();
                 d.YXJZ(1, d.AxisX, d.AxisZ, d.AxisC, true, ref run);
-                cs.Add(d.AxisC.Position);
+                Host.Trace(cs, d.AxisC.Position);
             });
-            Assert.Equal(new double[] { 0, 120, 240 }, Visits(cs));
+            Assert.Equal(new double[] { 0, 120, 240 }, cs);
             Assert.Equal((10, 8), (d.AxisX.Position, d.AxisZ.Position));
             Assert.Equal(11, d.L校准位置X.Value, 3);
             Assert.Equal(2, d.L校准位置Y.Value, 3);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using PLCEx.Data;
 using PLCEx.Data.Main;
 using PLCEx.DispensingEx;
@@ -47,6 +48,13 @@ namespace Dispensing.Tests
                 if (Done()) return n;
             }
             throw new TimeoutException("not done after " + Max + " scans");
+        }
+
+        /// <summary>Adds the value unless it repeats the last one, so the list keeps each change.</summary>
+        public static List<T> Trace<T>(List<T> List, T Value)
+        {
+            if (List.Count == 0 || !EqualityComparer<T>.Default.Equals(List[^1], Value)) List.Add(Value);
+            return List;
         }
 
         /// <summary>Runs a fixed number of scans.</summary>
