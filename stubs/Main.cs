@@ -123,14 +123,11 @@ namespace PLCEx.Data.Main
     {
     }
 
-    /// <summary>A block of records in the PLC's shared memory, held in this process.</summary>
+    /// <summary>A block of records in the PLC's shared memory; the modules only create it, and no record is read here.</summary>
     public sealed class PlcBase<T> where T : struct
     {
-        private readonly T[] Items;
-
         public PlcBase(PLC.MemoryKind Memory, string ProcessName, string Name, ushort? Count, bool IsMaster, bool Create)
         {
-            Items = new T[Count ?? 1];
         }
     }
 
