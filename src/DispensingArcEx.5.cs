@@ -365,11 +365,12 @@ namespace PLCEx.DispensingEx
             }
         }
         /// <summary>
-        /// The wipe cylinder is driven only in manual mode from its button. Its sensor and inverted
-        /// sensor serve as the two end positions.
+        /// The wipe cylinder, where InitCJ set one up, is driven only in manual mode from its
+        /// button. Its sensor and inverted sensor serve as the two end positions.
         /// </summary>
         public virtual void Cylinder()
         {
+            if (!IsCJCylinder) return;
             this.擦胶气缸.Ex_S(PLC.Manual[ProgramNum], this.擦胶气缸X.Value, this.擦胶气缸Sensor.Value, !this.擦胶气缸Sensor.Value, 2u, 2u, YK_Controler.Card.EmgTime.Out, 200u, 80u, PLCEx.Data.Mem.Cylinder.Cylinder_Type.普通型);
             this.擦胶气缸Y.Value = this.擦胶气缸.Valve;
         }

@@ -15,9 +15,9 @@ namespace PLCEx.DispensingEx
         public virtual unsafe void Jet1_CJ(bool Wait, bool EN, ref bool Run)
         {
             PLC.Tim_Internal = true;
-            // An alarm on the 擦胶气缸 cylinder stops the run only while PLC.Manual[0] is set;
-            // otherwise the sequence keeps going.
-            if (!EN || 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
+            // An alarm on the 擦胶气缸 cylinder, where there is one, stops the run only while
+            // PLC.Manual[0] is set; otherwise the sequence keeps going.
+            if (!EN || IsCJCylinder && 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
             if (PLC.DN(Run))
             {
                 点胶_ON = false;
@@ -37,11 +37,11 @@ namespace PLCEx.DispensingEx
             }
             if (擦胶流程[0] & Run & EN && !Wait)
             {
-                // The cylinder must report Off before the X axis moves, or the wiper could be
+                // A wipe cylinder must report Off before the X axis moves, or the wiper could be
                 // dragged sideways.
-                擦胶气缸.Valve = false;
+                if (IsCJCylinder) 擦胶气缸.Valve = false;
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.等待.Value);
-                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && 擦胶气缸.Off)
+                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[0] = false;
                     擦胶流程[1] = true;
@@ -84,8 +84,8 @@ namespace PLCEx.DispensingEx
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.擦胶.Value);
                 if (AxisZ[1].DotFlag(AxisPosNum.擦胶.Value))
                 {
-                    擦胶气缸.Valve = true;
-                    if (擦胶气缸.On)
+                    if (IsCJCylinder) 擦胶气缸.Valve = true;
+                    if (!IsCJCylinder || 擦胶气缸.On)
                     {
                         擦胶流程[3] = false;
                         擦胶流程[4] = true;
@@ -97,8 +97,8 @@ namespace PLCEx.DispensingEx
             if (PLC.T[PLC.InternalTimAddr + 1].Out && Run && EN && !Wait)
             {
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.等待.Value);
-                擦胶气缸.Valve = false;
-                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && 擦胶气缸.Off)
+                if (IsCJCylinder) 擦胶气缸.Valve = false;
+                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[4] = false;
                     擦胶流程[5] = true;
@@ -128,7 +128,7 @@ namespace PLCEx.DispensingEx
         public virtual unsafe void Jet2_CJ(bool Wait, bool EN, ref bool Run)
         {
             PLC.Tim_Internal = true;
-            if (!EN || 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
+            if (!EN || IsCJCylinder && 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
             if (PLC.DN(Run))
             {
                 点胶_ON = false;
@@ -154,10 +154,10 @@ namespace PLCEx.DispensingEx
             }
             if (擦胶流程[1] & Run & EN && !Wait)
             {
-                擦胶气缸.Valve = false;
+                if (IsCJCylinder) 擦胶气缸.Valve = false;
                 AxisX[1].DotPosition[AxisPosNum.临时.Value] = L擦胶X.Value;
                 YK_Controler.DotMove(AxisX[1], AxisPosNum.临时.Value);
-                if (AxisX[1].DotFlag(AxisPosNum.临时.Value) && 擦胶气缸.Off)
+                if (AxisX[1].DotFlag(AxisPosNum.临时.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[1] = false;
                     擦胶流程[2] = true;
@@ -242,7 +242,7 @@ namespace PLCEx.DispensingEx
         public virtual void Needle_CJ(bool Wait, bool EN, ref bool Run)
         {
             PLC.Tim_Internal = true;
-            if (!EN || 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
+            if (!EN || IsCJCylinder && 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
             if (PLC.DN(Run))
             {
                 点胶_ON = false;
@@ -256,9 +256,9 @@ namespace PLCEx.DispensingEx
             }
             if (擦胶流程[0] & Run & EN && !Wait)
             {
-                擦胶气缸.Valve = false;
+                if (IsCJCylinder) 擦胶气缸.Valve = false;
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.等待.Value);
-                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && 擦胶气缸.Off)
+                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[0] = false;
                     擦胶流程[1] = true;
@@ -278,8 +278,8 @@ namespace PLCEx.DispensingEx
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.擦胶.Value);
                 if (AxisZ[1].DotFlag(AxisPosNum.擦胶.Value))
                 {
-                    擦胶气缸.Valve = true;
-                    if (擦胶气缸.On)
+                    if (IsCJCylinder) 擦胶气缸.Valve = true;
+                    if (!IsCJCylinder || 擦胶气缸.On)
                     {
                         擦胶流程[2] = false;
                         擦胶流程[3] = true;
@@ -305,8 +305,8 @@ namespace PLCEx.DispensingEx
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.等待.Value);
                 // The valve stays on during the lift until Dot_LE(13, -20) turns true, and the
                 // step waits for Off before it completes.
-                擦胶气缸.Valve = !AxisZ[1].Dot_LE(13, -20);
-                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && 擦胶气缸.Off)
+                if (IsCJCylinder) 擦胶气缸.Valve = !AxisZ[1].Dot_LE(13, -20);
+                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[5] = false;
                     擦胶流程[6] = true;
@@ -334,7 +334,7 @@ namespace PLCEx.DispensingEx
             // position.
             bool a = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
             PLC.Tim_Internal = true;
-            if (!EN || 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
+            if (!EN || IsCJCylinder && 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
             if (!Run) 校准流程.U = 0;
             if (PLC.DN(Run)) PLC.DotBusy = false;
             if (Run && 校准流程.U == 0)

@@ -176,6 +176,11 @@ namespace PLCEx.DispensingEx
 
         public Cylinder 擦胶气缸;
 
+        /// <summary>
+        /// 擦胶气缸: false when the wipe was set up by the motor-only InitCJ.
+        /// </summary>
+        public unsafe bool IsCJCylinder => YK_Controler.DisBase.Bit_Base[(int)GroupIndex].IsCJCylinder;
+
         public bool 点胶运行;
 
         public bool 定位运行;

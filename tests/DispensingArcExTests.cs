@@ -22,7 +22,7 @@ namespace Dispensing.Tests
         private const uint G = 2;
 
         /// <summary>The module at group 2 (one instance before it), built and initialised as the host does.</summary>
-        private static DispensingArcEx Build(VT Valve = VT.JetStandard, bool Manual = true, bool Unlock = true)
+        private static DispensingArcEx Build(VT Valve = VT.JetStandard, bool Manual = true, bool Unlock = true, bool CJCylinder = true)
         {
             Host.Reset();
             DispensingArcEx.Dis.Add(new DispensingArcEx("other"));
@@ -35,7 +35,8 @@ namespace Dispensing.Tests
             a.Init(WX, HR, DT, WS, Valve, false, 1, 110.00, unlock, new InterlockArcClass(TCH, 10, InterlockArcClass.DisNo.A), InterlockArcClass.DisNo.A);
             a.InitPlatformA(120.00, 2, 130.00, new UnitObject(1, 0));
             a.InitPlatformB(120.01, 3, 130.01, new UnitObject(1, 0));
-            a.InitCJ(121.00, 131.00, 131.01, new Cylinder());
+            if (CJCylinder) a.InitCJ(121.00, 131.00, 131.01, new Cylinder());
+            else a.InitCJ(131.01, 131.02);
             YK_Controler.Groups[(int)a.GroupIndex] = a.ToGroupA();
             YK_Controler.Groups[(int)a.GroupIndex + 1] = a.ToGroupB();
             PLC.DoorClose[0] = PLC.回零完成[0] = true;
@@ -57,7 +58,7 @@ namespace Dispensing.Tests
         /// <summary>A scan: the devices answer the last outputs (cylinder and vacuum sensors, cloth encoder), then Work.</summary>
         private static Action Work(DispensingArcEx a, Action Device = null) => () =>
         {
-            a.擦胶气缸Sensor.Value = a.擦胶气缸Y.Value;
+            a.擦胶气缸Sensor?.Value = a.擦胶气缸Y.Value;
             for (int i = 0; i < 2; i++) a.平台真空Sensor[i].Value = a.平台真空Y_Out[i].Value;
             if (a.擦胶电机Y.Value) a.L无尘布Show.Value += 1;
             Device?.Invoke();
@@ -252,6 +253,22 @@ namespace Dispensing.Tests
             Assert.Equal(2, a.L无尘布Show.Value);
             Assert.False(PLC.DotBusy || PLC.Y[a.擦胶X.Addr.Addr]);
             Assert.Equal(0, a.擦胶流程.U);
+        }
+
+        [Theory]
+        [InlineData(VT.JetStandard)]
+        [InlineData(VT.JetMini)]
+        [InlineData(VT.Needle)]
+        public void Wipe_MotorOnlySetUpRunsToTheEndWithoutCylinder(VT Valve)
+        {
+            DispensingArcEx a = Build(Valve, CJCylinder: false);
+            a.D排胶时间.Value = 0.05;
+            a.D卷带距离.Value = 2;
+            Action w = Work(a);
+            a.擦胶X.Value = true;
+            Host.RunUntil(() => !a.擦胶运行 && !a.擦胶电机, w, 200);
+            Assert.Equal(0, a.擦胶流程.U);
+            Assert.Equal(2, a.L无尘布Show.Value);
         }
 
         [Fact]
