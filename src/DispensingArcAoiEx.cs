@@ -632,9 +632,10 @@ namespace PLCEx.DispensingEx
             if (!PLC.PLCRun) return;
 
             // Losing EN or any stop request clears this slot's step bits, so the sequence restarts
-            // from nothing.
+            // from nothing, and a running slot releases DotBusy.
             if (!EN || AxisY.StopEnable || AxisC.StopEnable || AxisA.StopEnable || AxisZ.StopEnable)
             {
+                if (Dot_S[SNum].Byte[0] != 0) PLC.DotBusy = false;
                 Dot_S[SNum].Byte[0] = 0;
                 Run = false;
             }

@@ -102,10 +102,11 @@ namespace PLCEx.DispensingEx
             if (!PLC.PLCRun)
                 return;
 
-            // Any stopped axis or a cleared EN wipes every step bit of this slot. Run is only a
-            // parameter, so clearing it affects just this call.
+            // Any stopped axis or a cleared EN wipes every step bit of this slot, and a running slot
+            // releases DotBusy. Run is only a parameter, so clearing it affects just this call.
             if ((!EN | AxisX.StopEnable | AxisY.StopEnable | AxisZ.StopEnable | AxisC.StopEnable | AxisA.StopEnable | AxisZ2.StopEnable | AxisC2.StopEnable | AxisA2.StopEnable | AxisX1.StopEnable) | AxisY1.StopEnable)
             {
+                if (Dot_S[SNum].Byte[0] != 0) PLC.DotBusy = false;
                 Dot_S[SNum].Byte[0] = 0; Run = false;
             }
             // The falling edge of the stop condition releases DotBusy, so an aborted sequence does
@@ -188,6 +189,7 @@ namespace PLCEx.DispensingEx
 
             if ((!EN | Axis.StopEnable | AxisZ.StopEnable) | AxisZ1.StopEnable)
             {
+                if (Dot_S[SNum].Byte[0] != 0) PLC.DotBusy = false;
                 Dot_S[SNum].Byte[0] = 0; Run = false;
             }
             if (PLC.DF((Axis.StopEnable| AxisZ.StopEnable) | AxisZ1.StopEnable) & PLC.DotBusy) PLC.DotBusy = false;
@@ -246,6 +248,7 @@ namespace PLCEx.DispensingEx
 
             if ((!EN | Axis.StopEnable | AxisC.StopEnable | AxisZ.StopEnable) | AxisZ1.StopEnable)
             {
+                if (Dot_S[SNum].Byte[0] != 0) PLC.DotBusy = false;
                 Dot_S[SNum].Byte[0] = 0; Run = false;
             }
             if (PLC.DF((Axis.StopEnable | AxisC.StopEnable | AxisZ.StopEnable) | AxisZ1.StopEnable) & PLC.DotBusy) PLC.DotBusy = false;

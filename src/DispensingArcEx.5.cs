@@ -104,7 +104,7 @@ namespace PLCEx.DispensingEx
             this.等待位置Y.Value = (this.AxisX[1].DotFlag((int)AxisPosNum.擦胶.Value) && this.AxisZ[1].DotFlag((int)AxisPosNum.等待.Value));
             for (int i = 0; i < 2; i++)
             {
-                // On the falling edge of the go button, the go request is set only for the side
+                // On each change of the go button, the go request follows it for the side
                 // selected by GoNum and is cleared otherwise.
                 if (PLC.DFN(this.GoX[i].Value)) this.Go(i, (this.GoX[i].Value && this.GoNum == i));
                 // Targets are built once, on the rising edge of the go request, so editing Go

@@ -168,7 +168,8 @@ namespace PLCEx.DispensingEx
             if (擦胶流程[2] & Run & EN && !Wait && !擦胶电机 && CJ_Allow)
             {
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.擦胶.Value);
-                if (AxisZ[1].DotFlag(AxisPosNum.擦胶.Value))
+                if (IsCJCylinder) 擦胶气缸.Valve = true;
+                if (AxisZ[1].DotFlag(AxisPosNum.擦胶.Value) && (!IsCJCylinder || 擦胶气缸.On))
                 {
                     擦胶流程[2] = false;
                     擦胶流程[3] = true;
@@ -184,11 +185,13 @@ namespace PLCEx.DispensingEx
                 擦胶流程[3] = false;
                 擦胶流程[4] = true;
             }
-            // Z lifts only once 擦胶电机 clears, so the nozzle stays in contact while the cloth moves.
+            // Z lifts only once 擦胶电机 clears, so the nozzle stays in contact while the cloth moves,
+            // and the cylinder, where there is one, retracts.
             if (擦胶流程[4] & Run & EN && !Wait && !擦胶电机)
             {
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.等待.Value);
-                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value))
+                if (IsCJCylinder) 擦胶气缸.Valve = false;
+                if (AxisZ[1].DotFlag(AxisPosNum.等待.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[4] = false;
                     PLC.DotBusy = false;
@@ -493,7 +496,7 @@ namespace PLCEx.DispensingEx
             }
             // The camera is triggered only after every involved axis has been in position for 20
             // ticks, to avoid motion blur.
-            PLC.T[PLC.InternalTimAddr + 2].Tim(校准流程[11] && AxisX[1].INP && AxisY[0].INP && AxisZ[1].INP, 20, PLC.Tim_Type.On, PLC.Dir.Up);
+            PLC.T[PLC.InternalTimAddr + 2].Tim(校准流程[11] && AxisX[0].INP && AxisY[0].INP && AxisZ[0].INP, 20, PLC.Tim_Type.On, PLC.Dir.Up);
             if (PLC.T[PLC.InternalTimAddr + 2].Out)
             {
                 Data.Main.Camera.SetMan(CameraNum, true, -1, -1, false, false, false, "");

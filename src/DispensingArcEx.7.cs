@@ -418,10 +418,10 @@ namespace PLCEx.DispensingEx
                 }
                 else if (!擦胶运行)
                 {
+                    StDJ.Stop();
                     // The cycle time is recorded only in manual mode.
                     if (PLC.Manual[0])
                     {
-                        StDJ.Stop();
                         D点胶计时Show[1].Value = StDJ.ElapsedMilliseconds / 1000.0;
                     }
                     点胶流程[2] = false;

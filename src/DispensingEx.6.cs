@@ -329,7 +329,8 @@ namespace PLCEx.DispensingEx
                 if (擦胶流程[2] & Run & EN & !Wait & !擦胶电机)
                 {
                     YK_Controler.DotMove(AxisZ, (int)AxisPosNum.擦胶.Value);
-                    if (AxisZ.DotFlag((int)AxisPosNum.擦胶.Value))
+                    擦胶气缸.Valve = true;
+                    if (AxisZ.DotFlag((int)AxisPosNum.擦胶.Value) & 擦胶气缸.On)
                     {
                         擦胶流程[2] = false;
                         擦胶流程[3] = true;
@@ -349,7 +350,7 @@ namespace PLCEx.DispensingEx
                 }
             }
             // The tape motor is started while Z is down at the wipe height. Step 4 waits for the
-            // motor to stop before lifting.
+            // motor to stop before lifting, and retracts the cylinder where there is one.
             if (擦胶流程[3] & Run & EN & !Wait)
             {
                 EncTemp = ClothEncReal;
@@ -359,7 +360,8 @@ namespace PLCEx.DispensingEx
             if (擦胶流程[4] & Run & EN & !Wait & !擦胶电机)
             {
                 YK_Controler.DotMove(AxisZ, (int)AxisPosNum.等待.Value);
-                if (AxisZ.DotFlag((int)AxisPosNum.等待.Value))
+                if (IsCJCylinder) 擦胶气缸.Valve = false;
+                if (AxisZ.DotFlag((int)AxisPosNum.等待.Value) && (!IsCJCylinder || 擦胶气缸.Off))
                 {
                     擦胶流程[4] = false; PLC.DotBusy = false;
                     Run = false;

@@ -474,8 +474,8 @@ public partial class DispensingEx
                     array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num };
                 }
                 break;
-            // In Y_XZC, a group without a camera axis sends X, Y, Z and C only. With a camera
-            // axis, AxisA is also added before C, so AxisA must be set whenever AxisCamX is.
+            // In Y_XZC, which has no A axis, the group sends X, Y, Z and C, with the camera X axis
+            // second when it is set.
             case TableMode.Y_XZC:
                 if (AxisCamX == null)
                 {
@@ -498,21 +498,20 @@ public partial class DispensingEx
                 }
                 else if (AxisYx.Count == 0)
                 {
-                    // The list here matches the XYZAC camera case, so these two modes differ only
-                    // when AxisCamX is null.
-                    array = new uint[6] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                    // The camera X axis sits second, as in the XYZAC camera case.
+                    array = new uint[5] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 2)
                 {
-                    array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                    array = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 3)
                 {
-                    array = new uint[8] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                    array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 4)
                 {
-                    array = new uint[9] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                    array = new uint[8] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisC.Num };
                 }
                 break;
             case TableMode.XYZAC:

@@ -166,6 +166,7 @@ namespace Dispensing.Tests
             Assert.Equal(Equal, a == b);
             Assert.Equal(!Equal, a != b);
             Assert.Equal(Equal, a.Equals((object)b));
+            Assert.Equal(Equal, new HashSet<P6> { a }.Contains(b));
         }
 
         [Fact]

@@ -139,6 +139,18 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
+        [Fact]
+        public void Man_DoorOpenedMidMoveReleasesTheHead()
+        {
+            Aoi m = NewAoi();
+            m.取料位置X.Value = true;
+            Host.Scan(m.Work);
+            Assert.True(PLC.DotBusy);
+            PLC.DoorClose[0] = false;
+            Host.Scan(m.Work);
+            Assert.False(PLC.DotBusy);
+        }
+
         // Job 28: Go targets by type
         [Theory]
         [InlineData(Aoi.DJ_Type.测高, 112.5, 72.75, 19)]

@@ -163,6 +163,19 @@ namespace Dispensing.Tests
         }
 
         [Fact]
+        public void Man_DoorOpenedMidMoveReleasesTheHead()
+        {
+            DispensingArcEx a = Build();
+            Action w = Work(a);
+            a.取料位置X[0].Value = true;
+            Host.Scan(w);
+            Assert.True(PLC.DotBusy);
+            PLC.DoorClose[0] = false;
+            Host.Scan(w);
+            Assert.False(PLC.DotBusy);
+        }
+
+        [Fact]
         public void Man_GoIsDroppedOutsideItsRules()
         {
             DispensingArcEx a = Build();
@@ -229,7 +242,7 @@ namespace Dispensing.Tests
 
         [Theory]
         [InlineData(VT.JetStandard, "420/0 420/25 400/25 400/30 400/0", "420/25", "400/30", "400/0")]
-        [InlineData(VT.JetMini, "385/0 385/20 400/20 400/30 400/0", "385/20", "", "400/30")]
+        [InlineData(VT.JetMini, "385/0 385/20 400/20 400/30 400/0", "385/20", "400/30", "400/30")]
         [InlineData(VT.Needle, "400/0 400/30 400/0", "400/30", "400/30 400/0", "400/0")]
         public void Wipe_RunsItsValveTypesSequence(VT Valve, string Path, string GlueAt, string CylinderAt, string TapeAt)
         {

@@ -75,6 +75,7 @@ namespace Dispensing.Tests
             new object[] { DispensingEx.TableMode.XY, false, 0, new uint[] { 0, 1 } },
             new object[] { DispensingEx.TableMode.XYZ, true, 0, new uint[] { 0, 6, 1, 2 } },
             new object[] { DispensingEx.TableMode.Y_XZC, false, 2, new uint[] { 0, 7, 8, 2, 5 } },
+            new object[] { DispensingEx.TableMode.Y_XZC, true, 0, new uint[] { 0, 6, 1, 2, 5 } },
             new object[] { DispensingEx.TableMode.XYZAC, true, 2, new uint[] { 0, 6, 7, 8, 2, 3, 5 } },
             new object[] { DispensingEx.TableMode.XYZABC, false, 0, new uint[] { 0, 1, 2, 3, 4, 5 } },
             new object[] { DispensingEx.TableMode.XYZ, false, 1, new uint[0] },
@@ -350,6 +351,26 @@ namespace Dispensing.Tests
             });
             Assert.Equal(5, motorScans);
             Assert.Equal(5, d.AxisZ.Position);
+        }
+
+        [Fact]
+        public void Jet2_CJ_PressesTheCylinderWhileTheTapeMoves()
+        {
+            DispensingEx d = NewXyz();
+            d.InitCJ(600.00, 600.01, 600.02, 600.03, new PLCEx.Data.Mem.Cylinder());
+            bool run = true, pressed = false;
+            Host.RunUntil(() => !run, () =>
+            {
+                d.CenPos();
+                PLC.WXBase[600.00] = d.擦胶气缸.Valve;
+                d.Cylinder();
+                d.Jet2_CJ(d.AxisX, d.AxisZ, false, true, ref run);
+                d.喷液_ON = false;
+                if (d.擦胶电机) pressed = d.擦胶气缸.On;
+                d.擦胶电机 = false;
+            });
+            Assert.True(pressed);
+            Assert.True(d.擦胶气缸.Off);
         }
 
         [Fact]

@@ -195,10 +195,13 @@ namespace Garretor.Motion.TrajectoryPlannings
 
             }
 
+            /// <summary>
+            /// Equals takes X, Y and Z within a tolerance, so no hash of the values can agree with
+            /// it; every point hashes alike.
+            /// </summary>
             public override int GetHashCode()
             {
-                return this.X.GetHashCode() ^ this.Y.GetHashCode() ^ this.Z.GetHashCode() ^
-                       this.A.GetHashCode() ^ this.B.GetHashCode() ^ this.C.GetHashCode();
+                return 0;
             }
 
         }
