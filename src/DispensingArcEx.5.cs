@@ -334,9 +334,9 @@ namespace PLCEx.DispensingEx
                 case YK_Controler.ValveType.NeedleOneDot:
                     this.Needle_CJ(PLC.Wait[ProgramNum, UnitNum], YK_Controler.Card.EmgTime.Out && PLC.回零完成[ProgramNum], ref this.擦胶运行);
                     break;
-                // The screw jet valve has no wipe sequence here, so a wipe run flag set for it is
-                // never cleared by this switch.
+                // The screw jet valve has no wipe sequence here, so a wipe request for it ends at once.
                 case YK_Controler.ValveType.ScrewJet:
+                    this.擦胶运行 = false;
                     break;
             }
             if (PLC.DF(this.校准X.Value) && manualFree) this.校准运行 = true;

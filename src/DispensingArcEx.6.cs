@@ -339,7 +339,11 @@ namespace PLCEx.DispensingEx
             PLC.Tim_Internal = true;
             if (!EN || IsCJCylinder && 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
             if (!Run) 校准流程.U = 0;
-            if (PLC.DN(Run)) PLC.DotBusy = false;
+            if (PLC.DN(Run))
+            {
+                点胶_ON = false;
+                PLC.DotBusy = false;
+            }
             if (Run && 校准流程.U == 0)
             {
                 PLC.Alm[27, (byte)GroupIndex] = false;

@@ -27,6 +27,7 @@ namespace PLCEx.DispensingEx
             // Clearing U clears every step bit at once, so dropping Run or EN aborts the sequence
             // at whatever step it reached.
             if (!Run) 定位流程.U = 0;
+            if (PLC.DN(Run)) PLC.DotBusy = false;
             // U == 0 means no step is active, so a new cycle starts only from idle and never
             // restarts one that is in progress.
             if (Run && 定位流程.U == 0)
@@ -217,6 +218,7 @@ namespace PLCEx.DispensingEx
             if (!EN) Run = false;
             // Dropping Run clears every AOI step bit.
             if (!Run) AOI流程.U = 0;
+            if (PLC.DN(Run)) PLC.DotBusy = false;
             if (Run && AOI流程.U == 0)
             {
                 AOI流程[0] = true;
@@ -371,6 +373,7 @@ namespace PLCEx.DispensingEx
             if (PLC.DFN(Run))
                 点胶_ON = false;
             if (!Run) 点胶流程.U = 0;
+            if (PLC.DN(Run)) PLC.DotBusy = false;
             if (Run && 点胶流程.U == 0)
             {
                 点胶流程[0] = true;

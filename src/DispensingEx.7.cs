@@ -23,9 +23,13 @@ namespace PLCEx.DispensingEx
             // run; the step word is then cleared so the next start begins again at step 0.
             if ((EN && (AxisX.StopEnable == false && AxisY.StopEnable == false && AxisZ.StopEnable == false)) == false || (IsCJ && IsCJCylinder && this.擦胶气缸.ALM)) Run = false;
             if (Run == false) 校准流程[Num].U = 0;
-            // On the falling edge of Run, DotBusy is released even when the sequence was aborted
-            // mid-way.
-            if (PLC.DN(Run)) PLC.DotBusy = false;
+            // On the falling edge of Run, the valve is closed and DotBusy is released even when the
+            // sequence was aborted mid-way.
+            if (PLC.DN(Run))
+            {
+                点胶_ON = false;
+                PLC.DotBusy = false;
+            }
             // Step 0 is set only when no step is active, so a running sequence is never restarted
             // within the same run.
             if (Run && 校准流程[Num].U == 0)
@@ -217,8 +221,7 @@ namespace PLCEx.DispensingEx
                 校准流程[Num][2] = false;
                 校准流程[Num][3] = true;
             }
-            // Unlike JZ, a missing result raises no alarm; the run just ends with the offsets
-            // unchanged.
+            // As in JZ, a missing result raises alarm 27 and ends the run with the offsets unchanged.
             if (校准流程[Num][3] && Run && !Camera.GetMan(CameraNum))
             {
                 Camera.GetResult(CameraNum);
@@ -227,6 +230,7 @@ namespace PLCEx.DispensingEx
                     L基准相对X[Num].Value -= Camera.Result[CameraNum][0].Q_COL / 1000;
                     L基准相对Y[Num].Value -= Camera.Result[CameraNum][0].Q_ROW / 1000;
                 }
+                else PLC.Alm[27, (Byte)GroupIndex] = true;
                 校准流程[Num][3] = false;
                 PLC.DotBusy = false;
                 Run = false;

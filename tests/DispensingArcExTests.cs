@@ -175,6 +175,24 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void Man_TestStoppedByHomingLossReleasesTheHead(int Test)
+        {
+            DispensingArcEx a = Build();
+            Action w = Work(a);
+            Press(a.平台真空X[0], w);
+            a.平台[0].Panel[0].PanelState = PS.CCDDetection_OK;
+            new[] { a.定位测试X, a.AOI测试X, a.路径测试X }[Test][0].Value = true;
+            Host.Scan(w);
+            Assert.True(PLC.DotBusy);
+            PLC.回零完成[0] = false;
+            Host.Scan(w);
+            Assert.False(PLC.DotBusy);
+        }
+
         [Fact]
         public void Man_GoIsDroppedOutsideItsRules()
         {
@@ -282,6 +300,15 @@ namespace Dispensing.Tests
             Host.RunUntil(() => !a.擦胶运行 && !a.擦胶电机, w, 200);
             Assert.Equal(0, a.擦胶流程.U);
             Assert.Equal(2, a.L无尘布Show.Value);
+        }
+
+        [Fact]
+        public void Wipe_ScrewJetHasNoWipeSoTheRequestEnds()
+        {
+            DispensingArcEx a = Build(VT.ScrewJet);
+            Action w = Work(a);
+            Press(a.擦胶X, w);
+            Assert.False(a.擦胶运行);
         }
 
         [Fact]
@@ -413,6 +440,19 @@ namespace Dispensing.Tests
             Assert.Equal(new[] { 200.0, 25, 38.8 }, new[] { a.AxisX[0].Position, a.AxisY[0].Position, Math.Round(a.AxisZ[0].Position, 3) });
             Assert.False(PLC.Alm[27, (int)G] || PLC.DotBusy);
             Assert.True(glue && a.同轴光源HR.Value);
+        }
+
+        [Fact]
+        public void JZ_StoppedWhileDispensingClosesTheValve()
+        {
+            DispensingArcEx a = Calibration();
+            Action w = Work(a);
+            a.AxisZ[1].ProbeContact = 51.2;
+            a.校准X.Value = true;
+            Host.RunUntil(() => a.点胶_ON, w, 300);
+            PLC.Manual[0] = false;
+            Host.Scan(w);
+            Assert.False(a.点胶_ON || a.校准运行);
         }
 
         [Fact]

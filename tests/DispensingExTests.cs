@@ -449,11 +449,30 @@ namespace Dispensing.Tests
         }
 
         [Fact]
-        public void JZ_WithoutACameraResultRaisesAlarm27()
+        public void JZ_StoppedWhileDispensingClosesTheValve()
         {
             DispensingEx d = ForCalibration();
+            d.D校准吐胶.Value = 0.1;
             bool run = true;
-            Host.RunUntil(() => !run, () => { d.CenPos(); d.JZ(0, d.AxisX, d.AxisY, d.AxisZ, true, ref run); });
+            Host.RunUntil(() => d.点胶_ON, () => { d.CenPos(); d.JZ(0, d.AxisX, d.AxisY, d.AxisZ, true, ref run); });
+            Host.Scan(() => d.JZ(0, d.AxisX, d.AxisY, d.AxisZ, false, ref run));
+            Assert.False(d.点胶_ON || run);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void JZ_WithoutACameraResultRaisesAlarm27(bool JZ1)
+        {
+            DispensingEx d = ForCalibration();
+            d.AxisCamX = Host.Axis(6);
+            bool run = true;
+            Host.RunUntil(() => !run, () =>
+            {
+                d.CenPos();
+                if (JZ1) d.JZ1(0, d.AxisCamX, d.AxisX, d.AxisY, d.AxisZ, true, ref run);
+                else d.JZ(0, d.AxisX, d.AxisY, d.AxisZ, true, ref run);
+            });
             Assert.True(PLC.Alm[27, (byte)d.GroupIndex]);
             Assert.Equal(2, d.L基准相对X[0].Value);
         }
