@@ -162,30 +162,18 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
-        [Fact]
-        public void Man_DoorOpenedMidMoveReleasesTheHead()
-        {
-            DispensingArcEx a = Build();
-            Action w = Work(a);
-            a.取料位置X[0].Value = true;
-            Host.Scan(w);
-            Assert.True(PLC.DotBusy);
-            PLC.DoorClose[0] = false;
-            Host.Scan(w);
-            Assert.False(PLC.DotBusy);
-        }
-
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
         [InlineData(2)]
-        public void Man_TestStoppedByHomingLossReleasesTheHead(int Test)
+        [InlineData(3)]
+        public void Man_MoveOrTestStoppedByHomingLossReleasesTheHead(int Test)
         {
             DispensingArcEx a = Build();
             Action w = Work(a);
             Press(a.平台真空X[0], w);
             a.平台[0].Panel[0].PanelState = PS.CCDDetection_OK;
-            new[] { a.定位测试X, a.AOI测试X, a.路径测试X }[Test][0].Value = true;
+            new[] { a.取料位置X, a.定位测试X, a.AOI测试X, a.路径测试X }[Test][0].Value = true;
             Host.Scan(w);
             Assert.True(PLC.DotBusy);
             PLC.回零完成[0] = false;
