@@ -112,8 +112,8 @@ namespace PLCEx.DispensingEx
         {
             // Axis order here is X, Y, Z, A, C. This is not the X, Y, Z, C, A order used
             // elsewhere, so the order matters to the receiving Group.
-            uint[] Axis = new uint[5] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
-            return new Group(GroupIndex, Axis);
+            uint[] axisNums = new uint[5] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+            return new Group(GroupIndex, axisNums);
         }
 
         

@@ -19,7 +19,7 @@ namespace PLCEx.DispensingEx
         {
             // && binds tighter than ||, so InterlockLinkUnLock bypasses both workstation
             // interlocks together, but a closed door is always required.
-            var bRun = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num]
+            var interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num]
                 && InterlockLink[InterlockArcClass.Transport_BType.P4DispensingWorkstation + Num]
                 || InterlockLinkUnLock.Value)
                 && PLC.DoorClose[ProgramNum];
@@ -86,7 +86,7 @@ namespace PLCEx.DispensingEx
             }
             // The sequence waits at this step until the interlocks and door allow it, and the axes
             // are held where they stopped.
-            if (定位流程[3] & bRun)
+            if (定位流程[3] & interlockOk)
             {
                 CenPos();
                 var code = 0;
@@ -211,7 +211,7 @@ namespace PLCEx.DispensingEx
         public virtual unsafe void AOI_Ex(int Num, bool EN, ref bool Run)
         {
             // The unlock flag bypasses both interlocks, but the door must still be closed.
-            var bRun = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num]
+            var interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num]
                 && InterlockLink[InterlockArcClass.Transport_BType.P4DispensingWorkstation + Num]
                 || InterlockLinkUnLock.Value)
                 && PLC.DoorClose[ProgramNum];
@@ -267,7 +267,7 @@ namespace PLCEx.DispensingEx
             }
             // The sequence waits here until the interlocks and door allow the job. The alarm code
             // is cleared first so old results are not read.
-            if (AOI流程[3] & bRun)
+            if (AOI流程[3] & interlockOk)
             {
                 CenPos();
                 var code = 0;
@@ -364,7 +364,7 @@ namespace PLCEx.DispensingEx
         /// </summary>
         public virtual unsafe void DJ(int Num, bool EN, ref bool Run)
         {
-            var bRun = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num]
+            var interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num]
                 && InterlockLink[InterlockArcClass.Transport_BType.P4DispensingWorkstation + Num]
                 || InterlockLinkUnLock.Value)
                 && PLC.DoorClose[ProgramNum];
@@ -433,7 +433,7 @@ namespace PLCEx.DispensingEx
                 }
             }
             // The sequence waits here for the interlocks and the door.
-            if (点胶流程[3] & bRun)
+            if (点胶流程[3] & interlockOk)
             {
                 CenPos();
                 var code = 0;

@@ -498,12 +498,12 @@ namespace PLCEx.DispensingEx
                 }
             }
             //等待运行
-            bool BRun = (平台[0].Panel[0].PanelState == PanelState.无 || 平台[0].Panel[0].PanelState == PanelState.放弃 || !平台[0].Panel[0].Vacuum.Valve) &&
+            bool platformsIdle = (平台[0].Panel[0].PanelState == PanelState.无 || 平台[0].Panel[0].PanelState == PanelState.放弃 || !平台[0].Panel[0].Vacuum.Valve) &&
                         (平台[1].Panel[0].PanelState == PanelState.无 || 平台[1].Panel[0].PanelState == PanelState.放弃 || !平台[1].Panel[0].Vacuum.Valve);
             // The wipe timer only counts while the flow is idle, both platforms have no active
             // panel, no camera, dispensing, AOI or wipe job is running, and the interval is above
             // zero.
-            PLC.T[PLC.InternalTimAddr].Tim(点胶自动流程[1] && BRun && !Wait && D擦胶间隔.Value > 0 && !擦胶运行 && !定位运行 && !点胶运行 && !AOI运行 && 单元启用HR.Value, (uint)D擦胶间隔.Value);
+            PLC.T[PLC.InternalTimAddr].Tim(点胶自动流程[1] && platformsIdle && !Wait && D擦胶间隔.Value > 0 && !擦胶运行 && !定位运行 && !点胶运行 && !AOI运行 && 单元启用HR.Value, (uint)D擦胶间隔.Value);
             if (点胶自动流程[1] & EN && !Wait && !擦胶运行)
             {
                 #region "等待"

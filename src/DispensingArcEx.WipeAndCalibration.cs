@@ -335,7 +335,7 @@ namespace PLCEx.DispensingEx
             // Gate a requires both safety interlocks, or InterlockLinkUnLock, together with a
             // closed door. It is needed for every XY/C/A move toward the camera or the calibration
             // position.
-            bool a = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
+            bool interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
             PLC.Tim_Internal = true;
             if (!EN || IsCJCylinder && 擦胶气缸.ALM && PLC.Manual[0]) Run = false;
             if (!Run) 校准流程.U = 0;
@@ -360,7 +360,7 @@ namespace PLCEx.DispensingEx
                     校准流程[1] = true;
                 }
             }
-            if (校准流程[1] & Run & EN & a && !擦胶运行)
+            if (校准流程[1] & Run & EN & interlockOk && !擦胶运行)
             {
                 YK_Controler.DotMove(AxisC[0], AxisPosNum.相机基准A.Value);
                 YK_Controler.DotMove(AxisA[0], AxisPosNum.相机基准A.Value);
@@ -377,7 +377,7 @@ namespace PLCEx.DispensingEx
                     校准流程[2] = true;
                 }
             }
-            if (校准流程[2] & Run & EN & a && !擦胶运行)
+            if (校准流程[2] & Run & EN & interlockOk && !擦胶运行)
             {
                 YK_Controler.DotMove(AxisX[1], AxisY[0], AxisPosNum.校准位置.Value);
                 if (AxisX[1].DotFlag(AxisPosNum.校准位置.Value) && AxisY[0].DotFlag(AxisPosNum.校准位置.Value))
@@ -386,7 +386,7 @@ namespace PLCEx.DispensingEx
                     校准流程[3] = true;
                 }
             }
-            if (校准流程[3] & Run & EN & a && !擦胶运行)
+            if (校准流程[3] & Run & EN & interlockOk && !擦胶运行)
             {
                 YK_Controler.DotMove(AxisZ[1], AxisPosNum.校准位置.Value);
                 if (AxisZ[1].DotFlag(AxisPosNum.校准位置.Value))
@@ -400,7 +400,7 @@ namespace PLCEx.DispensingEx
             }
             if (校准流程[4] & Run & EN)
             {
-                bool SenseOut = GetValue(out double o);
+                bool SenseOut = GetValue(out double probeZ);
                 // Reaching the end of the travel without a sensor signal leads to step 5, which
                 // retracts and raises alarm 27. In Simulation the measurement is skipped.
                 if (!AxisZ[1].Busy || SenseOut)
@@ -410,7 +410,7 @@ namespace PLCEx.DispensingEx
                     {
                         // The height offset is the reading minus the nominal Z; for example, 52.3
                         // − 50.0 gives 2.3.
-                        L基准相对Z.Value = o - L校准位置Z.Value;
+                        L基准相对Z.Value = probeZ - L校准位置Z.Value;
                         校准流程[4] = false;
                         校准流程[6] = true;
                     }
@@ -474,7 +474,7 @@ namespace PLCEx.DispensingEx
                     校准流程[9] = true;
                 }
             }
-            if (校准流程[9] & Run & EN & a)
+            if (校准流程[9] & Run & EN & interlockOk)
             {
                 // The camera is placed over the dot using the stored relative offset, the
                 // calibration position minus 基准相对 in X and Y.
@@ -533,7 +533,7 @@ namespace PLCEx.DispensingEx
         {
             // The interlock indices depend on Num, at 2 + Num and 6 + Num, so each station checks
             // its own transport safety inputs.
-            bool a = (InterlockLink[(InterlockArcClass.Transport_BType)(2 + Num)] && InterlockLink[(InterlockArcClass.Transport_BType)(6 + Num)] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
+            bool interlockOk = (InterlockLink[(InterlockArcClass.Transport_BType)(2 + Num)] && InterlockLink[(InterlockArcClass.Transport_BType)(6 + Num)] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
             PLC.Tim_Internal = true;
             if (!EN) Run = false;
             if (!Run) 圆心校准流程[Num].U = 0;
@@ -557,7 +557,7 @@ namespace PLCEx.DispensingEx
                     圆心校准流程[Num][1] = true;
                 }
             }
-            if (圆心校准流程[Num][1] & Run & EN & a)
+            if (圆心校准流程[Num][1] & Run & EN & interlockOk)
             {
                 YK_Controler.DotMove(AxisC[Num], Num + AxisPosNum.相机基准A.Value);
                 YK_Controler.DotMove(AxisX[0], AxisY[Num], Num + AxisPosNum.相机基准A.Value);
@@ -570,7 +570,7 @@ namespace PLCEx.DispensingEx
                     圆心校准流程[Num][2] = true;
                 }
             }
-            if (圆心校准流程[Num][2] & Run & EN & a)
+            if (圆心校准流程[Num][2] & Run & EN & interlockOk)
             {
                 // C rotates to 120 × count, which gives 0, 120 and 240, three points spread evenly
                 // around the circle.
@@ -633,7 +633,7 @@ namespace PLCEx.DispensingEx
                 }
             }
 
-            if (圆心校准流程[Num][5] & Run & EN & a)
+            if (圆心校准流程[Num][5] & Run & EN & interlockOk)
             {
                 圆心校准流程[Num][5] = false;
                 PLC.DotBusy = false;

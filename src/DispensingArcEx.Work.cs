@@ -360,36 +360,36 @@ namespace PLCEx.DispensingEx
         /// <summary>
         /// Rebuilds every taught reference position from the parameters on each scan, so edits take
         /// effect without a restart. Dispense and height-check Z are stored as offsets from camera
-        /// Z. For example, with camera Z at 10 and dispense Z at 12, offset[num,0] is 2.
+        /// Z. For example, with camera Z at 10 and dispense Z at 12, offset[platform,0] is 2.
         /// </summary>
         public virtual unsafe void CenPos()
         {
             double[,] offset = new double[2, 2];
-            for (int num = 0; num < 2; num++)
+            for (int platform = 0; platform < 2; platform++)
             {
-                WaitPos_Z(num, LZ等待位置[num].Value);
-                CamPos_Z(num, LZ相机位置[num].Value);
-                DisPos_Z(num, LZ点胶位置[num].Value);
-                AltimetryPos_Z(num, LZ测高位置[num].Value);
+                WaitPos_Z(platform, LZ等待位置[platform].Value);
+                CamPos_Z(platform, LZ相机位置[platform].Value);
+                DisPos_Z(platform, LZ点胶位置[platform].Value);
+                AltimetryPos_Z(platform, LZ测高位置[platform].Value);
 
-                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + num].OriginPos.X = L基准X[num].Value;
-                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + num].OriginPos.Y = L基准Y[num].Value;
-                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + num].OriginPos.Z = L基准Z[num].Value;
+                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + platform].OriginPos.X = L基准X[platform].Value;
+                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + platform].OriginPos.Y = L基准Y[platform].Value;
+                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + platform].OriginPos.Z = L基准Z[platform].Value;
 
-                offset[num, 0] = DisPos_Z(num)- CamPos_Z(num);
-                offset[num, 1] = AltimetryPos_Z(num)- CamPos_Z(num);
+                offset[platform, 0] = DisPos_Z(platform)- CamPos_Z(platform);
+                offset[platform, 1] = AltimetryPos_Z(platform)- CamPos_Z(platform);
 
                 // The dispense offset adds the per-platform trim to the shared relative offset. Z
                 // also carries the camera-to-dispense height difference.
-                MoveOffset[num].X[1] = L基准相对X.Value + S平台微调X[num].Value;
-                MoveOffset[num].Y[1] = L基准相对Y.Value + S平台微调Y[num].Value;
-                MoveOffset[num].Z[1] = L基准相对Z.Value + S平台微调Z[num].Value + offset[num, 0];
+                MoveOffset[platform].X[1] = L基准相对X.Value + S平台微调X[platform].Value;
+                MoveOffset[platform].Y[1] = L基准相对Y.Value + S平台微调Y[platform].Value;
+                MoveOffset[platform].Z[1] = L基准相对Z.Value + S平台微调Z[platform].Value + offset[platform, 0];
 
                 // The height-check offset has no per-platform trim. Only the
                 // camera-to-height-check Z difference is added.
-                MoveOffset[num].X[2] = L基准相对X1.Value;
-                MoveOffset[num].Y[2] = L基准相对Y1.Value;
-                MoveOffset[num].Z[2] = L基准相对Z1.Value + offset[num, 1];
+                MoveOffset[platform].X[2] = L基准相对X1.Value;
+                MoveOffset[platform].Y[2] = L基准相对Y1.Value;
+                MoveOffset[platform].Z[2] = L基准相对Z1.Value + offset[platform, 1];
             }
 
             //--X--//

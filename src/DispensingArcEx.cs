@@ -363,7 +363,7 @@ namespace PLCEx.DispensingEx
         /// </summary>
         public YKM.Group ToGroupA()
         {
-            uint[] f = new uint[]
+            uint[] axisNums = new uint[]
             {
                 this.AxisX[0].Num,
                 this.AxisZ[0].Num,
@@ -373,7 +373,7 @@ namespace PLCEx.DispensingEx
                 this.AxisA[0].Num,
                 this.AxisC[0].Num
             };
-            return new YKM.Group(this.GroupIndex, f);
+            return new YKM.Group(this.GroupIndex, axisNums);
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace PLCEx.DispensingEx
         /// </summary>
         public YKM.Group ToGroupB()
         {
-            uint[] f = new uint[]
+            uint[] axisNums = new uint[]
             {
                 this.AxisX[0].Num,
                 this.AxisZ[0].Num,
@@ -392,7 +392,7 @@ namespace PLCEx.DispensingEx
                 this.AxisA[1].Num,
                 this.AxisC[1].Num
             };
-            return new YKM.Group(this.GroupIndex + 1U, f);
+            return new YKM.Group(this.GroupIndex + 1U, axisNums);
         }
 
         /// <summary>
@@ -481,8 +481,7 @@ namespace PLCEx.DispensingEx
             // The warning is cleared on the controller itself, using card 0 and this platform's
             // group number. The result code is passed to PLC.ErrProcess, so a failed clear is
             // reported there and does not throw from here.
-            YKCat2.YKE_RESULT_CODE yke_RESULT_CODE = YKCat2.ProCon.YKM_ClearGroupWarn(0, this.GroupIndex + (uint)Num);
-            PLC.ErrProcess("YKM_ClearGroupWarn", yke_RESULT_CODE, true, null);
+            PLC.ErrProcess("YKM_ClearGroupWarn", YKCat2.ProCon.YKM_ClearGroupWarn(0, this.GroupIndex + (uint)Num));
         }
 
         public bool UpDate

@@ -239,13 +239,13 @@ namespace PLCEx.DispensingEx
             AxisX.DotPosition[AxisPosNum.检测1.Value] = L基准X[AxisCamY_Num].Value + PanleCamAB * L间距.Value;
             AxisX.DotPosition[AxisPosNum.擦胶.Value] = L擦胶X.Value;
             AxisX.DotPosition[AxisPosNum.排胶.Value] = L排胶X.Value;
-            for (int num = 0; num < 2; num++)
+            for (int platform = 0; platform < 2; platform++)
             {
-                AxisX.DotPosition[AxisPosNum.校准.Value + num] = L校准位置X.Value;
+                AxisX.DotPosition[AxisPosNum.校准.Value + platform] = L校准位置X.Value;
                 for (int panel = 0; panel < 2; panel++)
                 {
-                    AxisX.DotPosition[AxisPosNum.基准A1.Value + num * 2 + panel] = L基准X[num].Value + panel * L间距.Value;
-                    if (AxisCamX != null) AxisCamX.DotPosition[AxisPosNum.基准A1.Value + num * 2 + panel] = L基准X[num].Value + panel * L间距.Value;
+                    AxisX.DotPosition[AxisPosNum.基准A1.Value + platform * 2 + panel] = L基准X[platform].Value + panel * L间距.Value;
+                    if (AxisCamX != null) AxisCamX.DotPosition[AxisPosNum.基准A1.Value + platform * 2 + panel] = L基准X[platform].Value + panel * L间距.Value;
                 }
             }
             //--Z--//
@@ -258,13 +258,13 @@ namespace PLCEx.DispensingEx
                 AxisZ.DotPosition[AxisPosNum.校准.Value + 1] = L校准位置Z.Value;
             }
             //--Y--//
-            for (int num = 0; num < 2; num++)
+            for (int platform = 0; platform < 2; platform++)
             {
-                YK_Axis Y = AxisYx.Count > num ? AxisYx[num] : (num == 0 ? AxisY : null);
+                YK_Axis Y = AxisYx.Count > platform ? AxisYx[platform] : (platform == 0 ? AxisY : null);
                 if (Y == null) continue;
-                Y.DotPosition[AxisPosNum.取料.Value] = L取料位置[num].Value + L取料位置Offset[num].Value;
-                Y.DotPosition[AxisPosNum.放料.Value] = L放料位置[num].Value + L放料位置Offset[num].Value;
-                Y.DotPosition[AxisPosNum.固化.Value] = L固化位置[num].Value + L固化位置Offset[num].Value;
+                Y.DotPosition[AxisPosNum.取料.Value] = L取料位置[platform].Value + L取料位置Offset[platform].Value;
+                Y.DotPosition[AxisPosNum.放料.Value] = L放料位置[platform].Value + L放料位置Offset[platform].Value;
+                Y.DotPosition[AxisPosNum.固化.Value] = L固化位置[platform].Value + L固化位置Offset[platform].Value;
             }
         }
         #endregion

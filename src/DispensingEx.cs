@@ -390,7 +390,7 @@ public partial class DispensingEx
     {
         // Starts empty, so an AxisYx count other than 0, 2, 3 or 4 falls through every branch. The
         // group is then built with no axes instead of throwing.
-        uint[] array = new uint[0];
+        uint[] axisNums = new uint[0];
         switch (Mode)
         {
             case TableMode.XY:
@@ -402,38 +402,38 @@ public partial class DispensingEx
                     {
                         // Example: X numbered 0 and Y numbered 1 with no camera axis and no AxisYx
                         // gives the list {0, 1}.
-                        array = new uint[2] { AxisX.Num, AxisY.Num };
+                        axisNums = new uint[2] { AxisX.Num, AxisY.Num };
                     }
                     else if (AxisYx.Count == 2)
                     {
-                        array = new uint[3] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num };
+                        axisNums = new uint[3] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num };
                     }
                     else if (AxisYx.Count == 3)
                     {
-                        array = new uint[4] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num };
+                        axisNums = new uint[4] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num };
                     }
                     else if (AxisYx.Count == 4)
                     {
-                        array = new uint[5] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num };
+                        axisNums = new uint[5] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num };
                     }
                 }
                 else if (AxisYx.Count == 0)
                 {
                     // The camera X axis always sits second, right after AxisX, in every mode where
                     // it is set.
-                    array = new uint[3] { AxisX.Num, AxisCamX.Num, AxisY.Num };
+                    axisNums = new uint[3] { AxisX.Num, AxisCamX.Num, AxisY.Num };
                 }
                 else if (AxisYx.Count == 2)
                 {
-                    array = new uint[4] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num };
+                    axisNums = new uint[4] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num };
                 }
                 else if (AxisYx.Count == 3)
                 {
-                    array = new uint[5] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num };
+                    axisNums = new uint[5] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num };
                 }
                 else if (AxisYx.Count == 4)
                 {
-                    array = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num };
+                    axisNums = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num };
                 }
                 break;
             case TableMode.XYZ:
@@ -442,36 +442,36 @@ public partial class DispensingEx
                     if (AxisYx.Count == 0)
                     {
                         // From XYZ on, Z always follows the last Y-side axis.
-                        array = new uint[3] { AxisX.Num, AxisY.Num, AxisZ.Num };
+                        axisNums = new uint[3] { AxisX.Num, AxisY.Num, AxisZ.Num };
                     }
                     else if (AxisYx.Count == 2)
                     {
-                        array = new uint[4] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num };
+                        axisNums = new uint[4] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num };
                     }
                     else if (AxisYx.Count == 3)
                     {
-                        array = new uint[5] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num };
+                        axisNums = new uint[5] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num };
                     }
                     else if (AxisYx.Count == 4)
                     {
-                        array = new uint[6] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num };
+                        axisNums = new uint[6] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num };
                     }
                 }
                 else if (AxisYx.Count == 0)
                 {
-                    array = new uint[4] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num };
+                    axisNums = new uint[4] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num };
                 }
                 else if (AxisYx.Count == 2)
                 {
-                    array = new uint[5] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num };
+                    axisNums = new uint[5] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num };
                 }
                 else if (AxisYx.Count == 3)
                 {
-                    array = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num };
+                    axisNums = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num };
                 }
                 else if (AxisYx.Count == 4)
                 {
-                    array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num };
+                    axisNums = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num };
                 }
                 break;
             // In Y_XZC, which has no A axis, the group sends X, Y, Z and C, with the camera X axis
@@ -481,37 +481,37 @@ public partial class DispensingEx
                 {
                     if (AxisYx.Count == 0)
                     {
-                        array = new uint[4] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisC.Num };
+                        axisNums = new uint[4] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 2)
                     {
-                        array = new uint[5] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisC.Num };
+                        axisNums = new uint[5] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 3)
                     {
-                        array = new uint[6] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisC.Num };
+                        axisNums = new uint[6] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 4)
                     {
-                        array = new uint[7] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisC.Num };
+                        axisNums = new uint[7] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisC.Num };
                     }
                 }
                 else if (AxisYx.Count == 0)
                 {
                     // The camera X axis sits second, as in the XYZAC camera case.
-                    array = new uint[5] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisC.Num };
+                    axisNums = new uint[5] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 2)
                 {
-                    array = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisC.Num };
+                    axisNums = new uint[6] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 3)
                 {
-                    array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisC.Num };
+                    axisNums = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 4)
                 {
-                    array = new uint[8] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisC.Num };
+                    axisNums = new uint[8] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisC.Num };
                 }
                 break;
             case TableMode.XYZAC:
@@ -519,32 +519,32 @@ public partial class DispensingEx
                 {
                     if (AxisYx.Count == 0)
                     {
-                        array = new uint[5] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                        axisNums = new uint[5] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 2)
                     {
-                        array = new uint[6] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                        axisNums = new uint[6] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 3)
                     {
-                        array = new uint[7] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                        axisNums = new uint[7] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 4)
                     {
-                        array = new uint[8] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                        axisNums = new uint[8] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisYx[2].Num, AxisYx[3].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
                     }
                 }
                 else if (AxisYx.Count == 0)
                 {
-                    array = new uint[6] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                    axisNums = new uint[6] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 2)
                 {
-                    array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
+                    axisNums = new uint[7] { AxisX.Num, AxisCamX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 3)
                 {
-                    array = new uint[8]
+                    axisNums = new uint[8]
                     {
                         AxisX.Num,
                         AxisCamX.Num,
@@ -558,7 +558,7 @@ public partial class DispensingEx
                 }
                 else if (AxisYx.Count == 4)
                 {
-                    array = new uint[9]
+                    axisNums = new uint[9]
                     {
                         AxisX.Num,
                         AxisCamX.Num,
@@ -577,15 +577,15 @@ public partial class DispensingEx
                 {
                     if (AxisYx.Count == 0)
                     {
-                        array = new uint[6] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisB.Num, AxisC.Num };
+                        axisNums = new uint[6] { AxisX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisB.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 2)
                     {
-                        array = new uint[7] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisB.Num, AxisC.Num };
+                        axisNums = new uint[7] { AxisX.Num, AxisYx[0].Num, AxisYx[1].Num, AxisZ.Num, AxisA.Num, AxisB.Num, AxisC.Num };
                     }
                     else if (AxisYx.Count == 3)
                     {
-                        array = new uint[8]
+                        axisNums = new uint[8]
                         {
                             AxisX.Num,
                             AxisYx[0].Num,
@@ -599,7 +599,7 @@ public partial class DispensingEx
                     }
                     else if (AxisYx.Count == 4)
                     {
-                        array = new uint[9]
+                        axisNums = new uint[9]
                         {
                             AxisX.Num,
                             AxisYx[0].Num,
@@ -615,11 +615,11 @@ public partial class DispensingEx
                 }
                 else if (AxisYx.Count == 0)
                 {
-                    array = new uint[7] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisB.Num, AxisC.Num };
+                    axisNums = new uint[7] { AxisX.Num, AxisCamX.Num, AxisY.Num, AxisZ.Num, AxisA.Num, AxisB.Num, AxisC.Num };
                 }
                 else if (AxisYx.Count == 2)
                 {
-                    array = new uint[8]
+                    axisNums = new uint[8]
                     {
                         AxisX.Num,
                         AxisCamX.Num,
@@ -633,7 +633,7 @@ public partial class DispensingEx
                 }
                 else if (AxisYx.Count == 3)
                 {
-                    array = new uint[9]
+                    axisNums = new uint[9]
                     {
                         AxisX.Num,
                         AxisCamX.Num,
@@ -648,7 +648,7 @@ public partial class DispensingEx
                 }
                 else if (AxisYx.Count == 4)
                 {
-                    array = new uint[10]
+                    axisNums = new uint[10]
                     {
                         AxisX.Num,
                         AxisCamX.Num,
@@ -670,7 +670,7 @@ public partial class DispensingEx
         }
         // GroupIndex must match the slot used in the shared Bit_Base table, so the controller
         // group and the state properties refer to the same group.
-        return new Group(GroupIndex, array);
+        return new Group(GroupIndex, axisNums);
     }
 
     public event NumChangeEventHandler NumChange;
@@ -770,8 +770,7 @@ public partial class DispensingEx
             // warning, and any failure code goes to the error handler.
             if (!value)
             {
-                YKE_RESULT_CODE yKE_RESULT_CODE = ProCon.YKM_ClearGroupWarn(0u, GroupIndex);
-                PLCEx.Data.PLC.ErrProcess("YKM_ClearGroupWarn", yKE_RESULT_CODE, true, null);
+                PLC.ErrProcess("YKM_ClearGroupWarn", ProCon.YKM_ClearGroupWarn(0u, GroupIndex));
             }
         }
     }

@@ -312,15 +312,14 @@ namespace PLCEx.DispensingEx
         /// </summary>
         public void Set_Inv_PhyAxis_Offset()
         {
-            YKS_GroupToolConfig M = new YKS_GroupToolConfig();
+            YKS_GroupToolConfig toolConfig = new YKS_GroupToolConfig();
             // The tool position is the current offset with X negated, matching the X sign flip
             // used for the C centre and the zero point. Its length is zero and it points along +Z.
-            YKS_POINT3 temp = new YKS_POINT3(-MoveOffset.CurrentX, MoveOffset.CurrentY, MoveOffset.CurrentZ);
-            M.position = temp;
-            M.length = 0;
-            M.orientation = new YKS_POINT3(0, 0, 1);
-            YKE_RESULT_CODE YKE = ProCon.YKM_GroupSetTool(0, this.GroupIndex, M);
-            PLC.ErrProcess("YKM_GroupSetTool", YKE);
+            toolConfig.position = new YKS_POINT3(-MoveOffset.CurrentX, MoveOffset.CurrentY, MoveOffset.CurrentZ);
+            toolConfig.length = 0;
+            toolConfig.orientation = new YKS_POINT3(0, 0, 1);
+            YKE_RESULT_CODE M = ProCon.YKM_GroupSetTool(0, this.GroupIndex, toolConfig);
+            PLC.ErrProcess("YKM_GroupSetTool", M);
         }
         /// <summary>
         /// 设置坐标系轨迹规划参数

@@ -172,11 +172,11 @@ namespace Garretor.Motion.TrajectoryPlannings
                 return this.X.ToString(format) + "," + this.Y.ToString(format) + "," + this.Z.ToString(format) + "," + this.A.ToString(format) + "," + this.B.ToString(format) + "," + this.C.ToString(format);
             }
 
-            public bool Equals(Point6D obj)
+            public bool Equals(Point6D other)
             {
                 // Only X, Y and Z take part here, so two points that differ only in A, B or C
                 // compare equal; a gap in X, Y, Z longer than 1e-8 makes them unequal.
-                if ((this - obj).Norm() > 0.00000001)
+                if ((this - other).Norm() > 0.00000001)
                 {
                     return false;
                 }
