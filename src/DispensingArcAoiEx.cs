@@ -539,7 +539,7 @@ namespace PLCEx.DispensingEx
                 while (AxisX.Busy)
                 {
                     AxisX.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisY != null)
@@ -548,7 +548,7 @@ namespace PLCEx.DispensingEx
                 while (AxisY.Busy)
                 {
                     AxisY.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisZ != null)
@@ -557,7 +557,7 @@ namespace PLCEx.DispensingEx
                 while (AxisZ.Busy)
                 {
                     AxisZ.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisA != null)
@@ -566,7 +566,7 @@ namespace PLCEx.DispensingEx
                 while (AxisA.Busy)
                 {
                     AxisA.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisC != null)
@@ -575,7 +575,7 @@ namespace PLCEx.DispensingEx
                 while (AxisC.Busy)  
                 {
                     AxisC.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
         }

@@ -61,7 +61,7 @@ namespace PLCEx.DispensingEx
             // The wipe interval of zero or less turns the periodic wipe off. With it above zero,
             // the wipe cycle starts each time the interval expires while purge and glue output are
             // both enabled.
-            PLC.T[PLC.InternalTimAddr].Tim(manualReady && (double)this.D擦胶间隔.Value > 0.0 && this.自动排胶HR.Value && this.出胶有效HR.Value,(uint)this.D擦胶间隔.Value);
+            PLC.T[PLC.InternalTimAddr].Tim(manualReady && this.D擦胶间隔.Value > 0.0 && this.自动排胶HR.Value && this.出胶有效HR.Value,(uint)this.D擦胶间隔.Value);
             if (PLC.T[PLC.InternalTimAddr].Out)
             {
                 this.擦胶运行 = true;
@@ -351,15 +351,15 @@ namespace PLCEx.DispensingEx
 
             // The limits are in hours and the counters are in seconds. For example, 8 h gives
             // 28800 s. Glue-life alarms are suppressed in dry-run mode.
-            PLC.Alm[55,0] = !PLC.空跑模式.Value && (double)this.L胶剩余时间Show.Value >= (double)this.U胶剩余时间.Value * 3600.0;
+            PLC.Alm[55,0] = !PLC.空跑模式.Value && this.L胶剩余时间Show.Value >= this.U胶剩余时间.Value * 3600.0;
             // A warning is raised once when the counter enters the last half hour before the
             // limit. For example, with 8 h it fires at 27000 s.
-            if (PLC.DF((double)this.L胶剩余时间Show.Value >= ((double)this.U胶剩余时间.Value - 0.5) * 3600.0 && (double)this.L胶剩余时间Show.Value < (double)this.U胶剩余时间.Value * 3600.0) && !PLC.空跑模式.Value)
+            if (PLC.DF(this.L胶剩余时间Show.Value >= (this.U胶剩余时间.Value - 0.5) * 3600.0 && this.L胶剩余时间Show.Value < this.U胶剩余时间.Value * 3600.0) && !PLC.空跑模式.Value)
             {
                 PLC.Alm[55,1] = true;
             }
             // The preheat alarm fires once, on reaching the preheat time.
-            if (PLC.DF((double)this.L胶预热时间Show.Value >= (double)this.U胶预热时间.Value * 3600.0) && !PLC.空跑模式.Value)
+            if (PLC.DF(this.L胶预热时间Show.Value >= this.U胶预热时间.Value * 3600.0) && !PLC.空跑模式.Value)
             {
                 PLC.Alm[55,2] = true;
             }
@@ -383,7 +383,7 @@ namespace PLCEx.DispensingEx
                 this.平台[i].Panel[0].Vacuum.Ex(PLC.空跑模式.Value, PLC.Manual[ProgramNum], this.平台真空X[i].Value, this.平台真空Sensor[i].Value, 2u, 2u, 20u, YK_Controler.Card.EmgTime.Out, 200u, true);
                 // The vacuum outputs are set to keep their state and are addressed from the
                 // group's vacuum base plus the platform index.
-                YK_Controler.Card.ControlerY[(int)(YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].VacuumYNo[0] + i)].Y_Keep = true;
+                YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].VacuumYNo[0] + i].Y_Keep = true;
                 this.平台真空Y[i].Value = this.平台[i].Panel[0].Vacuum.Valve;
                 // In dry-run mode the logical valve still follows, but the physical output stays
                 // off.

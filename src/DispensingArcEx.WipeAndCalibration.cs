@@ -406,7 +406,7 @@ namespace PLCEx.DispensingEx
                 if (!AxisZ[1].Busy || SenseOut)
                 {
                     AxisZ[1].Busy = false;
-                    if (!(*PLC.Sys).Simulation && SenseOut)
+                    if (!PLC.Sys->Simulation && SenseOut)
                     {
                         // The height offset is the reading minus the nominal Z; for example, 52.3
                         // − 50.0 gives 2.3.
@@ -416,7 +416,7 @@ namespace PLCEx.DispensingEx
                     }
                     else
                     {
-                        if ((*PLC.Sys).Simulation)
+                        if (PLC.Sys->Simulation)
                         {
                             校准流程[4] = false;
                             校准流程[6] = true;
@@ -503,23 +503,23 @@ namespace PLCEx.DispensingEx
             PLC.T[PLC.InternalTimAddr + 2].Tim(校准流程[11] && AxisX[0].INP && AxisY[0].INP && AxisZ[0].INP, 20, PLC.Tim_Type.On, PLC.Dir.Up);
             if (PLC.T[PLC.InternalTimAddr + 2].Out)
             {
-                Data.Main.Camera.SetMan(CameraNum, true, -1, -1, false, false, false, "");
+                Camera.SetMan(CameraNum, true, -1, -1, false, false, false, "");
                 校准流程[11] = false;
                 校准流程[12] = true;
             }
-            if (校准流程[12] & Run && !Data.Main.Camera.GetMan(CameraNum))
+            if (校准流程[12] & Run && !Camera.GetMan(CameraNum))
             {
-                Data.Main.Camera.GetResult(CameraNum);
-                if (Data.Main.Camera.Result[CameraNum].Count > 0)
+                Camera.GetResult(CameraNum);
+                if (Camera.Result[CameraNum].Count > 0)
                 {
                     // The camera result is divided by 1000 and corrects the stored offset; for
                     // example, a Q_COL of 1500 lowers 基准相对X by 1.5.
-                    L基准相对X.Value -= Data.Main.Camera.Result[CameraNum][0].Q_COL / 1000;
-                    L基准相对Y.Value -= Data.Main.Camera.Result[CameraNum][0].Q_ROW / 1000;
+                    L基准相对X.Value -= Camera.Result[CameraNum][0].Q_COL / 1000;
+                    L基准相对Y.Value -= Camera.Result[CameraNum][0].Q_ROW / 1000;
                 }
                 // Alarm 27 signals that the camera found nothing. The routine still ends, and the
                 // offsets are left unchanged.
-                PLC.Alm[27, (byte)GroupIndex] = Data.Main.Camera.Result[CameraNum].Count == 0;
+                PLC.Alm[27, (byte)GroupIndex] = Camera.Result[CameraNum].Count == 0;
                 校准流程[12] = false;
                 PLC.DotBusy = false;
                 Run = false;
@@ -585,19 +585,19 @@ namespace PLCEx.DispensingEx
             PLC.T[PLC.InternalTimAddr].Tim(圆心校准流程[Num][3] && AxisX[0].INP && AxisY[Num].INP && AxisZ[0].INP && AxisA[Num].INP && AxisC[Num].INP, 20, PLC.Tim_Type.On, PLC.Dir.Up);
             if (PLC.T[PLC.InternalTimAddr].Out)
             {
-                if (!(*PLC.Sys).Simulation) Data.Main.Camera.SetTrigger(CameraNum, 10);
+                if (!PLC.Sys->Simulation) Camera.SetTrigger(CameraNum, 10);
                 圆心校准流程[Num][3] = false;
                 圆心校准流程[Num][4] = true;
             }
             // Steps 4 and 5 do not test EN, so a result that is already pending is still
             // collected.
-            if (圆心校准流程[Num][4] & Run && !Data.Main.Camera.Busy(CameraNum))
+            if (圆心校准流程[Num][4] & Run && !Camera.Busy(CameraNum))
             {
-                Data.Main.Camera.GetResult(CameraNum);
-                if (Data.Main.Camera.Result[CameraNum].Count > 0)
+                Camera.GetResult(CameraNum);
+                if (Camera.Result[CameraNum].Count > 0)
                 {
-                    圆心临时位置[圆心校准计数].X = Data.Main.Camera.Result[CameraNum][0].Q_COL / 1000;
-                    圆心临时位置[圆心校准计数].Y = Data.Main.Camera.Result[CameraNum][0].Q_ROW / 1000;
+                    圆心临时位置[圆心校准计数].X = Camera.Result[CameraNum][0].Q_COL / 1000;
+                    圆心临时位置[圆心校准计数].Y = Camera.Result[CameraNum][0].Q_ROW / 1000;
                     圆心校准计数++;
                     // After the third shot the circle centre is fitted from the three points and
                     // added to the base X and Y. If the fit fails, alarm 27 is raised and the base

@@ -483,8 +483,8 @@ namespace PLCEx.DispensingEx
             擦胶电机Y.Value = 擦胶电机&& 出胶有效HR.Value && !擦胶电机Y.Value;
             // If the motor runs for 300 timer units without reaching the wind distance, it is
             // stopped. Alarm 25 is raised unless dry run is active.
-            PLC.T[(int)PLC.InternalTimAddr].Tim(擦胶电机, 300, PLC.Tim_Type.延时, PLC.Dir.Up);
-            if (PLC.T[(int)PLC.InternalTimAddr].Out)
+            PLC.T[PLC.InternalTimAddr].Tim(擦胶电机, 300, PLC.Tim_Type.延时, PLC.Dir.Up);
+            if (PLC.T[PLC.InternalTimAddr].Out)
             {
                 擦胶电机 = false;
                 PLC.Alm[25, 0] = !PLC.空跑模式.Value;

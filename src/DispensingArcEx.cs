@@ -25,13 +25,13 @@ namespace PLCEx.DispensingEx
             this.MoveOffset[1] = new DispensingArcEx.MoveOffsetPosition((int)(this.GroupIndex + 1U), 3);
             // Both keys are built from GroupIndex itself, not from GroupIndex + 1. Example: with
             // base slot 4 the keys are "DisA_4" and "DisB_4".
-            this.CCD_Pos_List[0] = new PlcBase<XYZ_XpYpZpCp_Position>(PLC.MemoryType, ProcessName, "DisA_" + this.GroupIndex, new ushort?(1000), PLC.IsMaster, true);
-            this.CCD_Pos_List[1] = new PlcBase<XYZ_XpYpZpCp_Position>(PLC.MemoryType, ProcessName, "DisB_" + this.GroupIndex, new ushort?(1000), PLC.IsMaster, true);
+            this.CCD_Pos_List[0] = new PlcBase<XYZ_XpYpZpCp_Position>(PLC.MemoryType, ProcessName, "DisA_" + this.GroupIndex, 1000, PLC.IsMaster, true);
+            this.CCD_Pos_List[1] = new PlcBase<XYZ_XpYpZpCp_Position>(PLC.MemoryType, ProcessName, "DisB_" + this.GroupIndex, 1000, PLC.IsMaster, true);
             // The takt-time controller is static, so only the first instance creates it and all
             // later instances share it, along with the ProcessName of that first instance.
             if (DispensingArcEx.TackTimeBase == null)
             {
-                DispensingArcEx.TackTimeBase = new TackTimeControler<DispensingArcEx.TackTimeType>(ProcessName, new ushort?(2));
+                DispensingArcEx.TackTimeBase = new TackTimeControler<DispensingArcEx.TackTimeType>(ProcessName, 2);
             }
             // The CCD positions of both slots are reset when the instance is built.
             YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].CCD_Pos.Init();

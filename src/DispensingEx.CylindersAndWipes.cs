@@ -86,7 +86,7 @@ namespace PLCEx.DispensingEx
                 YK_Controler.DotMove(AxisZ, (int)AxisPosNum.等待.Value);
                 // Spraying is requested while Z rises to the wait position. Step 1 will not finish
                 // until 喷液_ON is clear again, so the spray must end before the wipe begins.
-                喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0; ;
+                喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0;
                 if (AxisZ.DotFlag((int)AxisPosNum.等待.Value))
                 {
                     擦胶流程[0] = false;
@@ -291,7 +291,7 @@ namespace PLCEx.DispensingEx
             if (擦胶流程[0] & Run & EN & !Wait)
             {
                 YK_Controler.DotMove(AxisZ, (int)AxisPosNum.等待.Value);
-                喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0; ;
+                喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0;
                 if (AxisZ.DotFlag((int)AxisPosNum.等待.Value))
                 {
                     擦胶流程[0] = false;
@@ -471,7 +471,7 @@ namespace PLCEx.DispensingEx
                         擦胶气缸.Valve = true;
                         if (擦胶气缸.On)
                         {
-                            喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0; ;
+                            喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0;
                             擦胶流程[2] = false;
                             擦胶流程[3] = true;
                         }
@@ -485,7 +485,7 @@ namespace PLCEx.DispensingEx
                     YK_Controler.DotMove(AxisZ, (int)AxisPosNum.擦胶.Value);
                     if (AxisZ.DotFlag((int)AxisPosNum.擦胶.Value))
                     {
-                        喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0; ;
+                        喷液_ON = (单元启用HR[0].Value || 单元启用HR[1].Value && IsDoubleY) && (出胶有效HR.Value && !PLC.空跑模式.Value) && D喷液时间.Value > 0;
                         擦胶流程[2] = false;
                         擦胶流程[3] = true;
                     }

@@ -158,7 +158,7 @@ namespace PLCEx.DispensingEx
             {
                 // The write only happens when the code changes. Setting the same alarm code twice
                 // leaves the shared memory untouched.
-                if ((int)YK_Controler.DisBase.Bit_Base[GroupIndex].ALM_Code != (int)value)
+                if (YK_Controler.DisBase.Bit_Base[GroupIndex].ALM_Code != (int)value)
                 {
                     YK_Controler.DisBase.Bit_Base[GroupIndex].ALM_Code = (int)value;
                 }
@@ -265,7 +265,7 @@ namespace PLCEx.DispensingEx
             {
                 // The comparison is done on ints. The cast does not check the value, so any int
                 // behind the enum is written, including one with no named member.
-                if ((int)YK_Controler.DisBase.Bit_Base[GroupIndex].GoType != (int)value)
+                if (YK_Controler.DisBase.Bit_Base[GroupIndex].GoType != (int)value)
                 {
                     YK_Controler.DisBase.Bit_Base[GroupIndex].GoType = (int)value;
                 }

@@ -91,7 +91,7 @@ namespace PLCEx.DispensingEx
 			// The valve reply is the only bit not taken from AddrWX. It comes from the address of
 			// the controller output selected by ValveYNo, plus 200, so ValveYNo must be a valid
 			// index into ControlerY before Init runs.
-			this.胶阀Y = new BoolClass(PLC.WYBase, (double)YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].ValveYNo].Addr.Addr + 200.0);
+			this.胶阀Y = new BoolClass(PLC.WYBase, YK_Controler.Card.ControlerY[YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].ValveYNo].Addr.Addr + 200.0);
 			路径测试X = new BoolClass(PLC.WXBase, (double)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].AddrWX + 0.15);
 			固化升降X[0] = new BoolClass(PLC.WXBase, (double)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].AddrWX + 0.16);
 			固化位置X[0] = new BoolClass(PLC.WXBase, (double)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].AddrWX + 0.17);

@@ -401,7 +401,7 @@ namespace PLCEx.DispensingEx
                 while (AxisX.Busy)
                 {
                     AxisX.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisY != null)
@@ -410,7 +410,7 @@ namespace PLCEx.DispensingEx
                 while (AxisY.Busy)
                 {
                     AxisY.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisZ != null)
@@ -419,7 +419,7 @@ namespace PLCEx.DispensingEx
                 while (AxisZ.Busy)
                 {
                     AxisZ.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisA != null)
@@ -428,7 +428,7 @@ namespace PLCEx.DispensingEx
                 while (AxisA.Busy)
                 {
                     AxisA.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisB != null)
@@ -437,7 +437,7 @@ namespace PLCEx.DispensingEx
                 while (AxisB.Busy)
                 {
                     AxisB.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
             if (AxisC != null)
@@ -446,7 +446,7 @@ namespace PLCEx.DispensingEx
                 while (AxisC.Busy)
                 {
                     AxisC.GetStatus();
-                    System.Threading.Thread.Sleep(1);
+                    Thread.Sleep(1);
                 }
             }
         }
