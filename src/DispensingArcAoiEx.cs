@@ -895,9 +895,9 @@ namespace PLCEx.DispensingEx
             // panel state of at least 1. The panel state is then reset to 1.
             if (PLC.DF(AOI测试X.Value || PLC.启动按钮[0]) && 单元启用HR.Value && EN)
             {
-                if (平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState >= (UnitObject_Base.PanelState)1)
+                if (平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState >= UnitObject_Base.PanelState.点胶定位开始)
                 {
-                    平台.Panel[0].PanelState = (UnitObject_Base.PanelState)1;
+                    平台.Panel[0].PanelState = UnitObject_Base.PanelState.点胶定位开始;
                     CenPos();
                     AOI运行 = true;
                 }
@@ -915,13 +915,13 @@ namespace PLCEx.DispensingEx
             // on.
             YXJZ(PLC.Sys->Simulation == false && YK_Controler.Card.EmgTime.Out && PLC.回零完成[ProgramNum] && PLC.DoorClose[0] && PLC.Manual[ProgramNum] && 平台.Panel[0].Vacuum.Valve, ref 圆心校准运行);     //圆心校准
             //平台状态
-            if (平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState == (UnitObject_Base.PanelState)0)
+            if (平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState == UnitObject_Base.PanelState.PanelState_NONE)
             {
-                平台.Panel[0].PanelState = (UnitObject_Base.PanelState)1;
+                平台.Panel[0].PanelState = UnitObject_Base.PanelState.点胶定位开始;
             }
-            else if (!平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState != (UnitObject_Base.PanelState)0)
+            else if (!平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState != UnitObject_Base.PanelState.PanelState_NONE)
             {
-                平台.Panel[0].PanelState = (UnitObject_Base.PanelState)0;
+                平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NONE;
             }
         }
 
@@ -949,9 +949,9 @@ namespace PLCEx.DispensingEx
                 平台.Panel[0].Vacuum.Valve = false;
                 平台.Panel[0].Vacuum.ALM_On = false;
             }
-            if (!平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState != (UnitObject_Base.PanelState)0)
+            if (!平台.Panel[0].Vacuum.Valve && 平台.Panel[0].PanelState != UnitObject_Base.PanelState.PanelState_NONE)
             {
-                平台.Panel[0].PanelState = (UnitObject_Base.PanelState)0;
+                平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NONE;
             }
             平台真空破坏Y.Value = 平台.Panel[0].Vacuum.ValveEx && !PLC.空跑模式.Value;
         }
@@ -1175,22 +1175,22 @@ namespace PLCEx.DispensingEx
                     case DJ_ALM.检测失败:
                         PLC.Log.Enqueue("1", 2);
                         PLC.Alm[(int)MES_ALM.检测失败, (byte)GroupIndex] = true;
-                        平台.Panel[0].PanelState = (UnitObject_Base.PanelState)100;
+                        平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.测高失败:
                         PLC.Log.Enqueue("1", 2);
                         PLC.Alm[(int)MES_ALM.检测高度失败, (byte)GroupIndex] = true;
-                        平台.Panel[0].PanelState = (UnitObject_Base.PanelState)100;
+                        平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.指令执行错误:
                         PLC.Log.Enqueue("1", 2);
                         PLC.Alm[(int)MES_ALM.相机执行错误, (byte)GroupIndex] = true;
-                        平台.Panel[0].PanelState = (UnitObject_Base.PanelState)100;
+                        平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.外部程序失败:
                         PLC.Log.Enqueue("1", 2);
                         PLC.Alm[(int)MES_ALM.外部程序执行错误, (byte)GroupIndex] = true;
-                        平台.Panel[0].PanelState = (UnitObject_Base.PanelState)100;
+                        平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NG;
 
                         AOI流程[4] = false;
                         AOI流程[5] = true;
@@ -1198,11 +1198,11 @@ namespace PLCEx.DispensingEx
                     case DJ_ALM.无权限:
                         PLC.Log.Enqueue("1", 2);
                         PLC.Alm[(int)MES_ALM.相机无权限对应指令, (byte)GroupIndex] = true;
-                        平台.Panel[0].PanelState = (UnitObject_Base.PanelState)100;
+                        平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.正常:
                         PLC.Log.Enqueue("1", 1);
-                        平台.Panel[0].PanelState = (UnitObject_Base.PanelState)101;
+                        平台.Panel[0].PanelState = UnitObject_Base.PanelState.CCDDetection_OK;
                         break;
                 }
 
@@ -1246,7 +1246,7 @@ namespace PLCEx.DispensingEx
             if (AOI流程[8])
             {
                 if (!平台.Panel[0].Vacuum.Valve)
-                    平台.Panel[0].PanelState = (UnitObject_Base.PanelState)0;
+                    平台.Panel[0].PanelState = UnitObject_Base.PanelState.PanelState_NONE;
                 StAOI.Stop();
                 // Shows the cycle time in seconds. For example, 2345 ms is shown as 2.345.
                 D点胶计时Show.Value = StAOI.ElapsedMilliseconds / 1000.0;

@@ -119,29 +119,29 @@ namespace PLCEx.DispensingEx
                 {
                     case DJ_ALM.检测失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[17, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.检测失败, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.测高失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[18, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.检测高度失败, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.指令执行错误:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[20, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.相机执行错误, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.外部程序失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[21, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.外部程序执行错误, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         定位流程[4] = false;
                         定位流程[5] = true;
                         break;
                     case DJ_ALM.无权限:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[13, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.相机无权限对应指令, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.正常:
@@ -288,29 +288,29 @@ namespace PLCEx.DispensingEx
                 {
                     case DJ_ALM.检测失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[17, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.检测失败, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.测高失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[18, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.检测高度失败, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.指令执行错误:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[20, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.相机执行错误, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.外部程序失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[21, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.外部程序执行错误, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         AOI流程[4] = false;
                         AOI流程[5] = true;
                         break;
                     case DJ_ALM.无权限:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[13, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.相机无权限对应指令, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.正常:
@@ -454,29 +454,29 @@ namespace PLCEx.DispensingEx
                 {
                     case DJ_ALM.检测失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[17, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.检测失败, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.测高失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[18, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.检测高度失败, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.指令执行错误:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[20, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.相机执行错误, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.外部程序失败:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[21, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.外部程序执行错误, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         点胶流程[4] = false;
                         点胶流程[5] = true;
                         break;
                     case DJ_ALM.无权限:
                         PLC.Log.Enqueue("1", 2);
-                        PLC.Alm[13, (byte)(GroupIndex + Num)] = true;
+                        PLC.Alm[(int)MES_ALM.相机无权限对应指令, (byte)(GroupIndex + Num)] = true;
                         平台[Num].Panel[0].PanelState = PanelState.PanelState_NG;
                         break;
                     case DJ_ALM.正常:

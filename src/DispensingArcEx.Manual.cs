@@ -351,17 +351,17 @@ namespace PLCEx.DispensingEx
 
             // The limits are in hours and the counters are in seconds. For example, 8 h gives
             // 28800 s. Glue-life alarms are suppressed in dry-run mode.
-            PLC.Alm[55,0] = !PLC.空跑模式.Value && this.L胶剩余时间Show.Value >= this.U胶剩余时间.Value * 3600.0;
+            PLC.Alm[55, (int)AlmType.DisArrivalTimeForUse] = !PLC.空跑模式.Value && this.L胶剩余时间Show.Value >= this.U胶剩余时间.Value * 3600.0;
             // A warning is raised once when the counter enters the last half hour before the
             // limit. For example, with 8 h it fires at 27000 s.
             if (PLC.DF(this.L胶剩余时间Show.Value >= (this.U胶剩余时间.Value - 0.5) * 3600.0 && this.L胶剩余时间Show.Value < this.U胶剩余时间.Value * 3600.0) && !PLC.空跑模式.Value)
             {
-                PLC.Alm[55,1] = true;
+                PLC.Alm[55, (int)AlmType.DisArrivalTimeWarning] = true;
             }
             // The preheat alarm fires once, on reaching the preheat time.
             if (PLC.DF(this.L胶预热时间Show.Value >= this.U胶预热时间.Value * 3600.0) && !PLC.空跑模式.Value)
             {
-                PLC.Alm[55,2] = true;
+                PLC.Alm[55, (int)AlmType.DisPreheatOK] = true;
             }
         }
         /// <summary>

@@ -160,14 +160,14 @@ namespace PLCEx.DispensingEx
             // unlock override is on), the door is closed, and for each X gantry either X is away
             // from this platform's slot, Y is already at or left of it, or that Z head is within 1
             // of its raised limit.
-            bool InterlockState = (InterlockLink[(InterlockArcClass.Transport_BType)(2 + Num)] && InterlockLink[(InterlockArcClass.Transport_BType)(6 + Num)] || InterlockLinkUnLock.Value) &&
+            bool InterlockState = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1 + Num] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1 + Num] || InterlockLinkUnLock.Value) &&
             PLC.DoorClose[ProgramNum] && (!AxisX[0].DotFlag(Num + 1, PlatformWidth) ||
             AxisY[Num].Dot_LE(Num + 1, PlatformWidth) || AxisZ[0].Position <= AxisZ二轴 + 1) &&
             (!AxisX[1].DotFlag(Num + 5, PlatformWidth) || AxisY[Num].Dot_LE(Num + 5, PlatformWidth) ||
             AxisZ[1].Position <= AxisZ四轴 + 1);
             // Y is de-flagged as busy whenever the interlocks drop without the override, so a
             // motion already under way is not treated as still running.
-            if (AxisY[Num].Busy && (!InterlockLink[(InterlockArcClass.Transport_BType)(2 + Num)] || !InterlockLink[(InterlockArcClass.Transport_BType)(6 + Num)]) && !InterlockLinkUnLock.Value) { AxisY[Num].Busy = false; }
+            if (AxisY[Num].Busy && (!InterlockLink[InterlockArcClass.Transport_BType.InSafety1 + Num] || !InterlockLink[InterlockArcClass.Transport_BType.OutSafety1 + Num]) && !InterlockLinkUnLock.Value) { AxisY[Num].Busy = false; }
             #endregion
 
             #region "自动流程"
@@ -414,7 +414,7 @@ namespace PLCEx.DispensingEx
             {
                 // The parking slot is computed each time as the midpoint of slots 1 and 2; for
                 // example 100 and 300 give 200.
-                AxisX[0].DotPosition[(int)AxisPosNum.临时.Value] = (AxisX[0].DotPosition[(int)AxisPosNum.相机基准A.Value] + AxisX[0].DotPosition[2]) / 2;
+                AxisX[0].DotPosition[(int)AxisPosNum.临时.Value] = (AxisX[0].DotPosition[(int)AxisPosNum.相机基准A.Value] + AxisX[0].DotPosition[(int)AxisPosNum.相机基准B.Value]) / 2;
                 YK_Controler.DotMove(AxisX[0], (int)AxisPosNum.临时.Value);
                 if (AxisX[0].DotFlag((int)AxisPosNum.临时.Value))
                 {

@@ -533,14 +533,14 @@ namespace PLCEx.DispensingEx
         {
             // The interlock indices depend on Num, at 2 + Num and 6 + Num, so each station checks
             // its own transport safety inputs.
-            bool interlockOk = (InterlockLink[(InterlockArcClass.Transport_BType)(2 + Num)] && InterlockLink[(InterlockArcClass.Transport_BType)(6 + Num)] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
+            bool interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1 + Num] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1 + Num] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
             PLC.Tim_Internal = true;
             if (!EN) Run = false;
             if (!Run) 圆心校准流程[Num].U = 0;
             if (PLC.DN(Run)) PLC.DotBusy = false;
             if (Run && 圆心校准流程[Num].U == 0)
             {
-                PLC.Alm[27, (byte)GroupIndex] = false;
+                PLC.Alm[(int)MES_ALM.圆心校准失败, (byte)GroupIndex] = false;
                 // The shot counter is reset on each start, so the three shots are always taken in
                 // order 0, 1 and 2.
                 圆心校准计数 = 0;
@@ -610,7 +610,7 @@ namespace PLCEx.DispensingEx
                             L基准X[Num].Value += arcset.middle.X;
                             L基准Y[Num].Value += arcset.middle.Y;
                         }
-                        else PLC.Alm[27, (byte)GroupIndex] = true;
+                        else PLC.Alm[(int)MES_ALM.圆心校准失败, (byte)GroupIndex] = true;
                         圆心校准流程[Num][4] = false;
                         圆心校准流程[Num][5] = true;
                         圆心校准计数 = 0;
@@ -627,7 +627,7 @@ namespace PLCEx.DispensingEx
                 {
                     // A shot with no result ends the calibration with alarm 27. Points that were
                     // already collected are discarded.
-                    PLC.Alm[27, (byte)GroupIndex] = true;
+                    PLC.Alm[(int)MES_ALM.圆心校准失败, (byte)GroupIndex] = true;
                     圆心校准流程[Num][4] = false;
                     圆心校准流程[Num][5] = true;
                 }

@@ -250,7 +250,7 @@ namespace PLCEx.DispensingEx
             if (Run && 校准流程[Num].U == 0)
             {
                 // The alarm and the shot count are reset only when a new run starts.
-                PLC.Alm[27, (Byte)this.GroupIndex] = false;
+                PLC.Alm[(int)MES_ALM.圆心校准失败, (Byte)this.GroupIndex] = false;
                 圆心校准计数 = 0;
                 校准流程[Num][0] = true;
                 PLC.DotBusy = true;
@@ -320,7 +320,7 @@ namespace PLCEx.DispensingEx
                             L基准相对X[Num].Value = 圆心临时位置[0].X - Center.middle.X;
                             L基准相对Y[Num].Value = 圆心临时位置[0].Y - Center.middle.Y;
                         }
-                        else PLC.Alm[27, (Byte)GroupIndex] = true;
+                        else PLC.Alm[(int)MES_ALM.圆心校准失败, (Byte)GroupIndex] = true;
                         校准流程[Num][4] = false;
                         校准流程[Num][5] = true;
                         圆心校准计数 = 0;
@@ -336,7 +336,7 @@ namespace PLCEx.DispensingEx
                 }
                 else
                 {
-                    PLC.Alm[27, (Byte)GroupIndex] = true;
+                    PLC.Alm[(int)MES_ALM.圆心校准失败, (Byte)GroupIndex] = true;
                     校准流程[Num][4] = false;
                     校准流程[Num][5] = true;
                 }
