@@ -489,11 +489,11 @@ namespace PLCEx.DispensingEx
                 点胶流程[4] = false;
                 点胶流程[5] = true;
             }
-            // Retracting the axes needs EN. AxisZ[1] is lifted to point 0, not to the wait point.
+            // Retracting the axes needs EN. AxisZ[1] is lifted to the wait point.
             if (点胶流程[5] && !Busy(Num) & EN)
             {
-                YK_Controler.DotMove(AxisZ[1], 0);
-                if (AxisZ[1].DotFlag(0))
+                YK_Controler.DotMove(AxisZ[1], (int)AxisPosNum.等待.Value);
+                if (AxisZ[1].DotFlag((int)AxisPosNum.等待.Value))
                 {
                     点胶流程[5] = false;
                     点胶流程[6] = true;

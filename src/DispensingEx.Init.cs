@@ -25,8 +25,7 @@ namespace PLCEx.DispensingEx
 			YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].IsFOF = IsFOF;
 			YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].ValveType = ValveType;
 			YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].IsCJPause = IsCJPause;
-			// The pause flag is always cleared here, whatever the caller passes in, so each unit
-			// starts in the not-paused state.
+			// Each unit starts without a wipe station; InitCJ sets IsCJ when it sets one up.
 			YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].IsCJ = false;
 			YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].ValveYNo = ValveYNo;
 			YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].PlatformWidth = PlatformWidth;

@@ -29,7 +29,7 @@ namespace Dispensing.Tests
         // Platform (10,0) by (1,2,π) -> (-9,2); stick (0,5) by (3,4,π/2) -> (-2,4).
         private static readonly CCDPosition Platform = Ccd(1, 2, Math.PI), Stick = Ccd(3, 4, Math.PI / 2);
 
-        // Job 31: stick (-2,4) turned about (1,1) by π/2 - π/2 + π = π -> (4,-2)
+        // stick (-2,4) turned about (1,1) by π/2 - π/2 + π = π -> (4,-2)
         [Fact]
         public void OperationStickPos_TurnsStickPointAndSubtracts()
         {
@@ -38,7 +38,7 @@ namespace Dispensing.Tests
             Near(-13, 4, 180, r);
         }
 
-        // Job 31: platform (-9,2) turned about (1,1) by π + π/2 - π = π/2 -> (0,-9)
+        // platform (-9,2) turned about (1,1) by π + π/2 - π = π/2 -> (0,-9)
         [Fact]
         public void OperationStickPosP_TurnsPlatformPointAndSubtracts()
         {
@@ -47,7 +47,7 @@ namespace Dispensing.Tests
             Near(2, -13, 90, r);
         }
 
-        // Job 31: panel (10,0) by (1,2,π/2) -> (1,12); arm (5,5)+(3,0) turned about (5,5) by π/2 -> (5,8)
+        // panel (10,0) by (1,2,π/2) -> (1,12); arm (5,5)+(3,0) turned about (5,5) by π/2 -> (5,8)
         [Fact]
         public void OperationArmPos_TurnsArmPointAboutItsCentre()
         {
@@ -85,7 +85,6 @@ namespace Dispensing.Tests
             Assert.Equal(new[] { 0.0, 0, 0 }, new[] { r.X, r.Y, r.C });
         }
 
-        // Job 32
         [Fact]
         public void InterlockArcClass_BitsAndStatesSitAtStationWords()
         {
@@ -110,7 +109,6 @@ namespace Dispensing.Tests
             Assert.Equal(1 << 2, PLC.LW[210].U);
         }
 
-        // Job 33
         [Fact]
         public void SaveNode_CopiesTheChildList()
         {
@@ -127,7 +125,6 @@ namespace Dispensing.Tests
             Assert.Empty(new SaveNode("p", "P", null, null, false).Nodes);
         }
 
-        // Job 34
         [Fact]
         public void Point6D_Arithmetic()
         {

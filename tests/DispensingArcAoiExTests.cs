@@ -66,7 +66,6 @@ namespace Dispensing.Tests
             return result;
         }
 
-        // Job 27
         [Fact]
         public void Init_BindsAddresses_ToGroupOrdersXYZAC()
         {
@@ -95,7 +94,7 @@ namespace Dispensing.Tests
             Assert.Equal(new uint[] { 0, 1, 2, 4, 3 }, YK_Controler.Groups[0].Axiss);
         }
 
-        // Job 28: CenPos
+        // CenPos
         [Fact]
         public void Work_CenPos_BuildsPointsFromParameters()
         {
@@ -110,7 +109,7 @@ namespace Dispensing.Tests
             Assert.Equal(new[] { 100.0, 50, 5 }, new[] { m.OriginPos.X, m.OriginPos.Y, m.OriginPos.Z });
         }
 
-        // Job 28: Man's manual moves
+        // Man's manual moves
         [Fact]
         public void Man_MovesToTaughtPointsOnlyWithDoorClosed()
         {
@@ -151,7 +150,7 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
-        // Job 28: Go targets by type
+        // Go targets by type
         [Theory]
         [InlineData(Aoi.DJ_Type.测高, 112.5, 72.75, 19)]
         [InlineData(Aoi.DJ_Type.定位拍照, 110, 70, 16)]
@@ -175,7 +174,7 @@ namespace Dispensing.Tests
             Assert.Equal(moved, m.Go);
         }
 
-        // Job 28: test start refused
+        // test start refused
         [Theory]
         [InlineData(false, 2, false)]
         [InlineData(true, 0, false)]
@@ -198,7 +197,7 @@ namespace Dispensing.Tests
             Assert.Equal(0, m.AxisZ.Position);
         }
 
-        // Job 28: Vacuum
+        // Vacuum
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -226,7 +225,7 @@ namespace Dispensing.Tests
             Assert.False(PLC.WYBase[BreakY]);
         }
 
-        // Job 28: LineAOI OK
+        // LineAOI OK
         [Fact]
         public void Work_LineAOI_EndsLoadedPanelOk()
         {
@@ -250,7 +249,7 @@ namespace Dispensing.Tests
                 Assert.False(PLC.Alm[(int)a, 0]);
         }
 
-        // Job 28: LineAOI NG per result
+        // LineAOI NG per result
         [Theory]
         [InlineData(Aoi.DJ_ALM.检测失败, MES_ALM.检测失败)]
         [InlineData(Aoi.DJ_ALM.测高失败, MES_ALM.检测高度失败)]
@@ -272,7 +271,6 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
-        // Job 29
         [Fact]
         public void Work_YXJZ_AddsCircleCentreToReference()
         {
@@ -295,7 +293,7 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
-        // Job 29: alarm cases
+        // alarm cases
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -314,7 +312,7 @@ namespace Dispensing.Tests
             Assert.False(PLC.DotBusy);
         }
 
-        // Job 30: Dot_RunEx
+        // Dot_RunEx
         [Fact]
         public void Dot_RunEx_LiftsZThenMovesYCAThenDrops()
         {
@@ -333,7 +331,7 @@ namespace Dispensing.Tests
             Assert.Equal(new List<(double, double, double, double)> { (0, 0, 0, 15), (40, 90, 10, 15), (40, 90, 10, 25) }, Dedupe(trace));
         }
 
-        // Job 30: Dot_RunEx stop request / head held elsewhere
+        // Dot_RunEx stop request / head held elsewhere
         [Theory]
         [InlineData(false, 15, false)]
         [InlineData(true, 0, true)]
@@ -351,7 +349,7 @@ namespace Dispensing.Tests
             Assert.Equal(Busy, PLC.DotBusy);
         }
 
-        // Job 30: Run, Busy
+        // Run, Busy
         [Fact]
         public void Run_RequestsOneProgramAndReportsItsResult()
         {
@@ -368,7 +366,7 @@ namespace Dispensing.Tests
             Assert.Equal(Aoi.DJ_ALM.测高失败, m.ALM_Code);
         }
 
-        // Job 30: Set_Inv, SetGroupProfile, StopAllAxis, MoveOffset.Num
+        // Set_Inv, SetGroupProfile, StopAllAxis, MoveOffset.Num
         [Fact]
         public void Set_Inv_StopsAxesSendsProfilesAndSelectsOffset()
         {
@@ -392,7 +390,7 @@ namespace Dispensing.Tests
             Assert.Equal(1, raised);
         }
 
-        // Job 30: SetAxisC_Modulo
+        // SetAxisC_Modulo
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -407,7 +405,7 @@ namespace Dispensing.Tests
             Assert.Equal(3600u, p.single_encoder_count);
         }
 
-        // Job 30: state limits
+        // state limits
         [Fact]
         public void UseNumAndEditNum_StayBelowSubNo()
         {
@@ -421,7 +419,7 @@ namespace Dispensing.Tests
             Assert.Equal(new[] { 3, 3 }, new int[] { m.UseNum, m.EditNum });
         }
 
-        // Job 30: Warnning = false through the alarm-reset button
+        // Warnning = false through the alarm-reset button
         [Fact]
         public void Work_AlarmReset_ClearsGroupWarning()
         {
@@ -434,7 +432,7 @@ namespace Dispensing.Tests
             Assert.False(m.Warnning);
         }
 
-        // Job 30: MoveOffset
+        // MoveOffset
         [Fact]
         public void MoveOffset_InitZeroesEverySlot()
         {

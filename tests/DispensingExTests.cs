@@ -687,7 +687,7 @@ namespace Dispensing.Tests
             return d;
         }
 
-        private static void P(double X, double Y, double Z, YKS_POINT3 Actual)
+        private static void AssertPoint(double X, double Y, double Z, YKS_POINT3 Actual)
         {
             Assert.Equal(X, Actual.x, 6);
             Assert.Equal(Y, Actual.y, 6);
@@ -702,14 +702,14 @@ namespace Dispensing.Tests
             d.MoveOffset.Z[1] = 2;
             Assert.True(d.Set_Inv(1));
             YKS_GroupKin005Config kin = (YKS_GroupKin005Config)ProCon.Received[("YKM_GroupSetKin005", d.GroupIndex)];
-            P(0, 0, 1, kin.c_direction);
-            P(1, 0, 0, kin.x_direction);
-            P(0, 0.6, -0.8, kin.y_direction);
-            P(0, 0, 1, kin.z_direction);
-            P(-1, 52, 15, kin.c_axis_center);
-            P(4, 58, 22, kin.zero_position);
+            AssertPoint(0, 0, 1, kin.c_direction);
+            AssertPoint(1, 0, 0, kin.x_direction);
+            AssertPoint(0, 0.6, -0.8, kin.y_direction);
+            AssertPoint(0, 0, 1, kin.z_direction);
+            AssertPoint(-1, 52, 15, kin.c_axis_center);
+            AssertPoint(4, 58, 22, kin.zero_position);
             YKS_GroupToolConfig tool = (YKS_GroupToolConfig)ProCon.Received[("YKM_GroupSetTool", d.GroupIndex)];
-            P(-0.5, 0, 2, tool.position);
+            AssertPoint(-0.5, 0, 2, tool.position);
             YKS_GroupProfile profile = (YKS_GroupProfile)ProCon.Received[("YKM_SetGroupProfile", d.GroupIndex)];
             Assert.Equal((500, 1000, 50, 3000), (profile.max_velocity, profile.stop_dec_emg, profile.stop_dec_smooth, profile.stop_dec_jerk));
             Assert.Equal(1u + 2 + 4 + 8 + 32, (uint)ProCon.Received[("YKM_SetGroupInterAxis", d.GroupIndex)]);
@@ -722,7 +722,7 @@ namespace Dispensing.Tests
             DispensingEx d = ForKinematics(DispensingEx.TableMode.Y_XZC);
             d.Set_Inv();
             YKS_GroupKin005Config kin = (YKS_GroupKin005Config)ProCon.Received[("YKM_GroupSetKin005", d.GroupIndex)];
-            P(-100, 50, 15, kin.c_axis_center);
+            AssertPoint(-100, 50, 15, kin.c_axis_center);
         }
 
         [Fact]
@@ -731,13 +731,13 @@ namespace Dispensing.Tests
             DispensingEx d = ForKinematics(DispensingEx.TableMode.XYZAC);
             d.Set_Inv();
             YKS_GroupKin002Config a = (YKS_GroupKin002Config)ProCon.Received[("YKM_GroupSetKin002", d.GroupIndex)];
-            P(1, 0, 0, a.a_direction);
-            P(5, 6, -7, a.c_axis_point);
-            P(-100, 50, 15, a.zero_position);
+            AssertPoint(1, 0, 0, a.a_direction);
+            AssertPoint(5, 6, -7, a.c_axis_point);
+            AssertPoint(-100, 50, 15, a.zero_position);
             d.IsModeAxisA = false;
             d.Set_Inv();
             YKS_GroupKin003Config b = (YKS_GroupKin003Config)ProCon.Received[("YKM_GroupSetKin003", d.GroupIndex)];
-            P(1, 0, 0, b.b_direction);
+            AssertPoint(1, 0, 0, b.b_direction);
         }
 
         [Fact]
