@@ -145,25 +145,25 @@ namespace PLCEx.DispensingEx
             // and platform 1 starts at 1010. Every offset is cast to ushort, and in an unchecked
             // context a sum above 65535 wraps around without an error. AddrDT + 200 must stay in
             // range.
-            L基准X[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)AddrDT, (ushort)DisBase.BouleType.三位小数);
-            L基准Y[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 2), (ushort)DisBase.BouleType.三位小数);
-            L基准Z[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 4), (ushort)DisBase.BouleType.三位小数);
-            L基准X[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 10), (ushort)DisBase.BouleType.三位小数);
-            L基准Y[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 12), (ushort)DisBase.BouleType.三位小数);
-            L基准Z[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 14), (ushort)DisBase.BouleType.三位小数);
-            L基准相对X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 20), (ushort)DisBase.BouleType.三位小数);
-            L基准相对Y = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 22), (ushort)DisBase.BouleType.三位小数);
-            L基准相对Z = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 24), (ushort)DisBase.BouleType.三位小数);
-            L校准位置X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 30), (ushort)DisBase.BouleType.三位小数);
-            L校准位置Y = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 32), (ushort)DisBase.BouleType.三位小数);
-            L校准位置Z = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 34), (ushort)DisBase.BouleType.三位小数);
-            L基准相对X1 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 40), (ushort)DisBase.BouleType.三位小数);
-            L基准相对Y1 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 42), (ushort)DisBase.BouleType.三位小数);
-            L基准相对Z1 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 44), (ushort)DisBase.BouleType.三位小数);
+            L基准X[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.LA基准X), (ushort)DisBase.BouleType.三位小数);
+            L基准Y[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.LA基准Y), (ushort)DisBase.BouleType.三位小数);
+            L基准Z[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.LA基准Z), (ushort)DisBase.BouleType.三位小数);
+            L基准X[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.LB基准X), (ushort)DisBase.BouleType.三位小数);
+            L基准Y[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.LB基准Y), (ushort)DisBase.BouleType.三位小数);
+            L基准Z[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.LB基准Z), (ushort)DisBase.BouleType.三位小数);
+            L基准相对X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L基准相对X), (ushort)DisBase.BouleType.三位小数);
+            L基准相对Y = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L基准相对Y), (ushort)DisBase.BouleType.三位小数);
+            L基准相对Z = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L基准相对Z), (ushort)DisBase.BouleType.三位小数);
+            L校准位置X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L校准位置X), (ushort)DisBase.BouleType.三位小数);
+            L校准位置Y = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L校准位置Y), (ushort)DisBase.BouleType.三位小数);
+            L校准位置Z = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L校准位置Z), (ushort)DisBase.BouleType.三位小数);
+            L基准相对X1 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L基准相对X1), (ushort)DisBase.BouleType.三位小数);
+            L基准相对Y1 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L基准相对Y1), (ushort)DisBase.BouleType.三位小数);
+            L基准相对Z1 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L基准相对Z1), (ushort)DisBase.BouleType.三位小数);
 
-            D自动增压间隔时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 50), (ushort)DisBase.BouleType.整数);
-            D自动增压最大压力 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 52), (ushort)DisBase.BouleType.一位小数);
-            D自动增压压力 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 54), (ushort)DisBase.BouleType.一位小数);
+            D自动增压间隔时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.D自动增压间隔时间), (ushort)DisBase.BouleType.整数);
+            D自动增压最大压力 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.D自动增压最大压力), (ushort)DisBase.BouleType.一位小数);
+            D自动增压压力 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.D自动增压压力), (ushort)DisBase.BouleType.一位小数);
                       
             // These platform addresses are fixed numbers, not AddrDT offsets. Every station
             // initialised here reads and writes the same 60000 block, and platform 1 uses the same
@@ -198,47 +198,47 @@ namespace PLCEx.DispensingEx
 
             // This value sits between the auto-boost block (+50 to +54) and the wiping block
             // starting at +100. Moving either block must keep clear of +56.
-            D点胶压力 = new DoubleClass(PLC.DTBase, PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 56), (ushort)DisBase.BouleType.一位小数);
+            D点胶压力 = new DoubleClass(PLC.DTBase, PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D点胶压力), (ushort)DisBase.BouleType.一位小数);
 
-            L擦胶X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 100), (ushort)DisBase.BouleType.三位小数);
-            L擦胶Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 102), (ushort)DisBase.BouleType.三位小数);
-            L排胶X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 104), (ushort)DisBase.BouleType.三位小数);
-            L排胶Z = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 106), (ushort)DisBase.BouleType.三位小数);
+            L擦胶X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L擦胶X), (ushort)DisBase.BouleType.三位小数);
+            L擦胶Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L擦胶Z), (ushort)DisBase.BouleType.三位小数);
+            L排胶X = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L排胶X), (ushort)DisBase.BouleType.三位小数);
+            L排胶Z = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L排胶Z), (ushort)DisBase.BouleType.三位小数);
             // After this entry the next offset is +114, not +112.
-            D擦胶间隔 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 110), (ushort)DisBase.BouleType.整数);
+            D擦胶间隔 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D擦胶间隔), (ushort)DisBase.BouleType.整数);
             // Stored as TYPE_INT but scaled with three decimals, unlike the integer reminder
             // distance that follows it.
-            D卷带距离 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 114), (ushort)DisBase.BouleType.三位小数);
-            D提醒距离 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 116), (ushort)DisBase.BouleType.整数);
-            D排胶时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 118), (ushort)DisBase.BouleType.两位小数);
-            D校准吐胶 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 120), (ushort)DisBase.BouleType.两位小数);
+            D卷带距离 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D卷带距离), (ushort)DisBase.BouleType.三位小数);
+            D提醒距离 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D提醒距离), (ushort)DisBase.BouleType.整数);
+            D排胶时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D排胶时间), (ushort)DisBase.BouleType.两位小数);
+            D校准吐胶 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D校准吐胶), (ushort)DisBase.BouleType.两位小数);
 
             // These one-word values fill +26 to +28, the gap between the relative reference at +24
             // and the calibration position at +30. Widening any of them would collide with +30.
-            U胶剩余时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 26), (ushort)DisBase.BouleType.一位小数);
-            U胶预热时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 27), (ushort)DisBase.BouleType.一位小数);
-            U间隔 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 28), (ushort)DisBase.BouleType.整数);
+            U胶剩余时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U胶剩余时间), (ushort)DisBase.BouleType.一位小数);
+            U胶预热时间 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U胶预热时间), (ushort)DisBase.BouleType.一位小数);
+            U间隔 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U间隔), (ushort)DisBase.BouleType.整数);
 
             // The axis speeds are one-word values at +160 to +165, one per axis, with no gaps.
-            U点胶X速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 160), (ushort)DisBase.BouleType.整数);
-            U点胶Y速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 161), (ushort)DisBase.BouleType.整数);
-            U点胶Z速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 162), (ushort)DisBase.BouleType.整数);
-            U点胶A速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 163), (ushort)DisBase.BouleType.整数);
-            U点胶C速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 164), (ushort)DisBase.BouleType.整数);
-            U小平台XY速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + 165), (ushort)DisBase.BouleType.整数);
+            U点胶X速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U点胶X速度), (ushort)DisBase.BouleType.整数);
+            U点胶Y速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U点胶Y速度), (ushort)DisBase.BouleType.整数);
+            U点胶Z速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U点胶Z速度), (ushort)DisBase.BouleType.整数);
+            U点胶A速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U点胶A速度), (ushort)DisBase.BouleType.整数);
+            U点胶C速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U点胶C速度), (ushort)DisBase.BouleType.整数);
+            U小平台XY速度 = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_U_SHORT, (ushort)(AddrDT + (ushort)DT_Addr.U小平台XY速度), (ushort)DisBase.BouleType.整数);
             // The Show values run from +170 to +199. L胶预热时间Show at +198 takes two words, so this
             // station uses DT addresses up to AddrDT + 199.
-            L无尘布Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 170), (ushort)DisBase.BouleType.两位小数);
-            L点胶压力Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 172), (ushort)DisBase.BouleType.一位小数);
-            D点胶计数Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 174), (ushort)DisBase.BouleType.整数);
-            D点胶计时Show[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 176), (ushort)DisBase.BouleType.两位小数);
-            D点胶计时Show[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 178), (ushort)DisBase.BouleType.两位小数);
-            D点胶计时Show[2] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 180), (ushort)DisBase.BouleType.两位小数);
-            D平台计时Show[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 182), (ushort)DisBase.BouleType.两位小数);
-            D平台计时Show[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + 184), (ushort)DisBase.BouleType.两位小数);
-            L测高值Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 194), (ushort)DisBase.BouleType.四位小数);
-            L胶剩余时间Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + 196), (ushort)DisBase.BouleType.整数);
-            L胶预热时间Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT,  (ushort)(AddrDT + 198), (ushort)DisBase.BouleType.整数);
+            L无尘布Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L无尘布Show), (ushort)DisBase.BouleType.两位小数);
+            L点胶压力Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L点胶压力Show), (ushort)DisBase.BouleType.一位小数);
+            D点胶计数Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D点胶计数Show), (ushort)DisBase.BouleType.整数);
+            D点胶计时Show[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D定位计时Show), (ushort)DisBase.BouleType.两位小数);
+            D点胶计时Show[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D点胶计时Show), (ushort)DisBase.BouleType.两位小数);
+            D点胶计时Show[2] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.DAOI计时Show), (ushort)DisBase.BouleType.两位小数);
+            D平台计时Show[0] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D平台A计时Show), (ushort)DisBase.BouleType.两位小数);
+            D平台计时Show[1] = new DoubleClass(PLC.DTBase,  PLC.DT_Type.TYPE_INT, (ushort)(AddrDT + (ushort)DT_Addr.D平台B计时Show), (ushort)DisBase.BouleType.两位小数);
+            L测高值Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L测高值Show), (ushort)DisBase.BouleType.四位小数);
+            L胶剩余时间Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT, (ushort)(AddrDT + (ushort)DT_Addr.L胶剩余时间Show), (ushort)DisBase.BouleType.整数);
+            L胶预热时间Show = new DoubleClass(PLC.DTBase,  PLC.DT_Type.DOUBLE_REAL_FLOAT,  (ushort)(AddrDT + (ushort)DT_Addr.L胶预热时间Show), (ushort)DisBase.BouleType.整数);
         }
 
     }

@@ -140,89 +140,89 @@ namespace PLCEx.DispensingEx
 			// X, Y and Z of reference 0 are at AddrDT+0, +2 and +4. The offsets are not allocated
 			// in order; for instance, the spacing value at +16 sits between the two reference
 			// blocks.
-			L基准X[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)AddrDT, 3);
-			L基准Y[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 2), 3);
-			L基准Z[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 4), 3);
-			L间距 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 16), 3);
-			L基准X[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 10), 3);
-			L基准Y[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 12), 3);
-			L基准Z[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 14), 3);
-			L基准相对X[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 20), 3);
-			L基准相对Y[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 22), 3);
-			L基准相对Z[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 24), 3);
-			L基准相对X[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 30), 3);
-			L基准相对Y[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 32), 3);
-			L基准相对Z[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 34), 3);
-			L校准位置X = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 104), 3);
-			L校准位置Y = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 106), 3);
-			L校准位置Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 108), 3);
-			L取料位置[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 80), 3);
-			L放料位置[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 82), 3);
-			L固化位置[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 84), 3);
-			L取料位置[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 92), 3);
-			L放料位置[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 94), 3);
-			L固化位置[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 96), 3);
-			L取料位置Offset[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 86), 3);
-			L放料位置Offset[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 88), 3);
-			L固化位置Offset[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 90), 3);
-			L取料位置Offset[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 98), 3);
-			L放料位置Offset[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 100), 3);
-			L固化位置Offset[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 102), 3);
-			LZ等待位置 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 40), 3);
-			LZ相机位置 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 192), 3);
-			LZ点胶位置 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 42), 3);
+			L基准X[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准AX), 3);
+			L基准Y[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准AY), 3);
+			L基准Z[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准AZ), 3);
+			L间距 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L间距), 3);
+			L基准X[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准BX), 3);
+			L基准Y[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准BY), 3);
+			L基准Z[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准BZ), 3);
+			L基准相对X[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准A相对X), 3);
+			L基准相对Y[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准A相对Y), 3);
+			L基准相对Z[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准A相对Z), 3);
+			L基准相对X[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准B相对X), 3);
+			L基准相对Y[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准B相对Y), 3);
+			L基准相对Z[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L基准B相对Z), 3);
+			L校准位置X = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L校准位置X), 3);
+			L校准位置Y = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L校准位置Y), 3);
+			L校准位置Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L校准位置Z), 3);
+			L取料位置[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L取料位置A), 3);
+			L放料位置[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L放料位置A), 3);
+			L固化位置[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L固化位置A), 3);
+			L取料位置[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L取料位置B), 3);
+			L放料位置[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L放料位置B), 3);
+			L固化位置[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L固化位置B), 3);
+			L取料位置Offset[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L取料位置A_Offset), 3);
+			L放料位置Offset[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L放料位置A_Offset), 3);
+			L固化位置Offset[0] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L固化位置A_Offset), 3);
+			L取料位置Offset[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L取料位置B_Offset), 3);
+			L放料位置Offset[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L放料位置B_Offset), 3);
+			L固化位置Offset[1] = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L固化位置B_Offset), 3);
+			LZ等待位置 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LZ等待位置), 3);
+			LZ相机位置 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LZ相机位置), 3);
+			LZ点胶位置 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LZ点胶位置), 3);
 			// Pressures and times are stored as integers scaled by the decimal count. For example,
 			// 2 decimals means a stored 150 shows as 1.50.
-			D点胶压力 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 46), 3);
-			D灌胶压力 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 48), 3);
-			D固化时间 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 50), 2);
-			L擦胶X = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 52), 3);
-			L擦胶Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 54), 3);
-			L排胶X = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 56), 3);
-			L排胶Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 58), 3);
-			D擦胶次数 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 60), 0);
-			D擦胶距离 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 62), 3);
-			D擦胶间隔 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 64), 0);
-			D卷带计数 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 66), 0);
-			D卷带距离 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 68), 3);
-			D提醒距离 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 70), 0);
-			D排胶时间 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 72), 2);
-			D校准吐胶 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 74), 2);
-			D喷液时间 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 76), 2);
-			D喷液间隔 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 78), 0);
-			D拍照延时 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 18), 2);
+			D点胶压力 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D点胶压力), 3);
+			D灌胶压力 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D灌胶压力), 3);
+			D固化时间 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D固化时间), 2);
+			L擦胶X = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L擦胶X), 3);
+			L擦胶Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L擦胶Z), 3);
+			L排胶X = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L排胶X), 3);
+			L排胶Z = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L排胶Z), 3);
+			D擦胶次数 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D擦胶次数), 0);
+			D擦胶距离 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D擦胶距离), 3);
+			D擦胶间隔 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D擦胶间隔), 0);
+			D卷带计数 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D卷带计数), 0);
+			D卷带距离 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D卷带距离), 3);
+			D提醒距离 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D提醒距离), 0);
+			D排胶时间 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D排胶时间), 2);
+			D校准吐胶 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D校准吐胶), 2);
+			D喷液时间 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D喷液时间), 2);
+			D喷液间隔 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D喷液间隔), 0);
+			D拍照延时 = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D拍照延时), 2);
 			// This float64 starts at +26 and runs up to +29, and UAxisA at +36 runs up to +39. The
 			// words between them (+30 to +35) belong to reference 1's relative coordinates, so
 			// these values must not be moved onto each other.
-			U间隔 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float64, (ushort)(AddrDT + 26), 0);
+			U间隔 = new DoubleClass(PLC.DTBase, PLC.DT_Type.float64, (ushort)(AddrDT + (ushort)DT_Addr.U间隔), 0);
 			// The six-axis offset starts at +110 and takes six float32 values, filling up to word
 			// +121. The A-axis coordinate then starts at +122.
-			L坐标系偏移 = new XYZABCPosition_Plc(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 110), 3);
-			L坐标系A轴坐标 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 122), 3);
-			L坐标系C轴坐标 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 128), 3);
+			L坐标系偏移 = new XYZABCPosition_Plc(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L坐标系偏移), 3);
+			L坐标系A轴坐标 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L坐标系A轴坐标), 3);
+			L坐标系C轴坐标 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L坐标系C轴坐标), 3);
 			// The double32 vectors are three words apart, at +134, +137, +140 and so on. They use
 			// a different width from float32, so changing the type would make them overlap.
-			S坐标系A轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + 134), 4);
-			S坐标系C轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + 137), 4);
-			S坐标系X轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + 140), 4);
-			S坐标系Y轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + 143), 4);
-			S坐标系Z轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + 146), 4);
-			UAxisA = new DoubleClass(PLC.DTBase, PLC.DT_Type.float64, (ushort)(AddrDT + 36), 2);
+			S坐标系A轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + (ushort)DT_Addr.S坐标系A轴向量), 4);
+			S坐标系C轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + (ushort)DT_Addr.S坐标系C轴向量), 4);
+			S坐标系X轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + (ushort)DT_Addr.S坐标系X轴向量), 4);
+			S坐标系Y轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + (ushort)DT_Addr.S坐标系Y轴向量), 4);
+			S坐标系Z轴向量 = new XYZPosition_Plc(PLC.DTBase, PLC.DT_Type.double32, (ushort)(AddrDT + (ushort)DT_Addr.S坐标系Z轴向量), 4);
+			UAxisA = new DoubleClass(PLC.DTBase, PLC.DT_Type.float64, (ushort)(AddrDT + (ushort)DT_Addr.UAxisA), 2);
 			// Words +160 and above hold the display values, plus the camera Z position at +192.
 			// The highest word used is about AddrDT+193, so the next unit's AddrDT must start
 			// above that.
-			LGroupShowX = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 160), 3);
-			LGroupShowY = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 162), 3);
-			LGroupShowZ = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 164), 3);
-			LGroupShowA = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 166), 3);
-			LGroupShowB = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 168), 3);
-			LGroupShowC = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 170), 3);
-			LGroupShowVel = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 172), 1);
-			L无尘布Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 180), 0);
-			L点胶压力Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + 182), 3);
-			D点胶计数Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 184), 0);
-			D点胶计时Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 186), 3);
-			D平台计时Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + 188), 3);
+			LGroupShowX = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowX), 3);
+			LGroupShowY = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowY), 3);
+			LGroupShowZ = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowZ), 3);
+			LGroupShowA = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowA), 3);
+			LGroupShowB = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowB), 3);
+			LGroupShowC = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowC), 3);
+			LGroupShowVel = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.LGroupShowVel), 1);
+			L无尘布Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L无尘布Show), 0);
+			L点胶压力Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.float32, (ushort)(AddrDT + (ushort)DT_Addr.L点胶压力Show), 3);
+			D点胶计数Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D点胶计数Show), 0);
+			D点胶计时Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D点胶计时Show), 3);
+			D平台计时Show = new DoubleClass(PLC.DTBase, PLC.DT_Type.int32, (ushort)(AddrDT + (ushort)DT_Addr.D平台计时Show), 3);
 		}
 	}
 }
