@@ -516,9 +516,7 @@ namespace PLCEx.DispensingEx
 
             YKE_RESULT_CODE Res;
 
-            YKS_GroupCartesianConfig GroupCartesianConfig = new YKS_GroupCartesianConfig();
-
-            Res = ProCon.YKM_GroupSetCartesian(0, GroupIndex, GroupCartesianConfig);   // 刷新配置数据给内部计算
+            Res = ProCon.YKM_GroupSetCartesian(0, GroupIndex, new YKS_GroupCartesianConfig());   // 刷新配置数据给内部计算
             PLC.ErrProcess("YKM_GroupSetCartesian", Res);
 
             StopAllAxis();              //轴停止运动

@@ -30,11 +30,11 @@ namespace PLCEx.DispensingEx
                 // Each position number may be created only once per process; a second AxisPosNum
                 // with the same value throws, so new positions must pick an unused number between
                 // the existing ones or above them.
-                if (Item.Contains(value)) throw new ArgumentException($"位置编号{value}已经使用.....");
-                Item.Add(value);
+                if (UsedValues.Contains(value)) throw new ArgumentException($"位置编号{value}已经使用.....");
+                UsedValues.Add(value);
                 Value = value;
             }
-            private static readonly List<ushort> Item = new List<ushort>();
+            private static readonly List<ushort> UsedValues = new List<ushort>();
             /// <summary>
             /// Platform B positions are reached as "platform number + A position", so every B
             /// number must stay exactly one above its A number (1/2, 3/4, 5/6); otherwise Num +
@@ -282,10 +282,10 @@ namespace PLCEx.DispensingEx
                     #region "记录时间计算"
                     // The cycle time is kept in tens of milliseconds; 12 345 ms becomes 1234.
                     // Above int.MaxValue ms it is held at int.MaxValue.
-                    int T = (StJS.ElapsedMilliseconds > int.MaxValue) ? int.MaxValue : (int)(StJS.ElapsedMilliseconds / 10.0);
+                    int cycleTime = (StJS.ElapsedMilliseconds > int.MaxValue) ? int.MaxValue : (int)(StJS.ElapsedMilliseconds / 10.0);
                     // A zero result is not recorded; the average, max and min of the recorded
                     // history are written to DT 40002, 40004 and 40006.
-                    if (T > 0) { JS.Add(T); int[] Buf = JS.ToArray();
+                    if (cycleTime > 0) { JS.Add(cycleTime); int[] Buf = JS.ToArray();
                         PLC.DT[40002].L = Buf.Sum() / JS.ListCount; PLC.DT[40004].L = Buf.Max(); PLC.DT[40006].L = Buf.Min(); }
                     StJS.Restart();
                     //记录时间
@@ -581,7 +581,7 @@ namespace PLCEx.DispensingEx
             PLC.Tim_Internal = false;   //关闭内部计时器操作
             PLC.InternalTimAddr++;
         }
-        private bool GetValue(out double value)
+        private bool ReadProbe(out double value)
         {
             YKE_RESULT_CODE RC; uint State;
             // The probe state is read from the hardware latch on the dispensing Z axis; only state

@@ -400,7 +400,7 @@ namespace PLCEx.DispensingEx
             }
             if (校准流程[4] & Run & EN)
             {
-                bool SenseOut = GetValue(out double probeZ);
+                bool SenseOut = ReadProbe(out double probeZ);
                 // Reaching the end of the travel without a sensor signal leads to step 5, which
                 // retracts and raises alarm 27. In Simulation the measurement is skipped.
                 if (!AxisZ[1].Busy || SenseOut)

@@ -25,7 +25,7 @@ namespace PLCEx.DispensingEx
 		public class AxisPosNum//轴位置编号
 		{
 			public ushort Value { get; }
-			private static readonly List<ushort> Item = new List<ushort>();
+			private static readonly List<ushort> UsedValues = new List<ushort>();
 			public static readonly AxisPosNum 等待 = new AxisPosNum(0);
 			public static readonly AxisPosNum 基准A1 = new AxisPosNum(1);
 			public static readonly AxisPosNum 基准A2 = new AxisPosNum(2);
@@ -50,8 +50,8 @@ namespace PLCEx.DispensingEx
 			/// </summary>
 			public AxisPosNum(ushort value)//用户定义位置编号，所有编号必须唯一
 			{
-				if(Item.Contains(value)) throw new ArgumentException($"位置编号{value}已经使用.....");
-				Item.Add(value);
+				if(UsedValues.Contains(value)) throw new ArgumentException($"位置编号{value}已经使用.....");
+				UsedValues.Add(value);
 				Value = value;
 			}
 		}
