@@ -89,10 +89,9 @@ namespace PLCEx.DispensingEx
             if (定位流程[3] & interlockOk)
             {
                 CenPos();
-                var code = 0;
                 // The stored alarm code is set to 0 before the vision job starts, so step 4 cannot
                 // read a code left from an earlier cycle.
-                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].ALM_Code = code;
+                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].ALM_Code = 0;
                 // Vision program 0 is used for positioning. AOI uses 3 and dispensing uses 1 +
                 // Num.
                 UseNum(Num, 0);
@@ -270,8 +269,7 @@ namespace PLCEx.DispensingEx
             if (AOI流程[3] & interlockOk)
             {
                 CenPos();
-                var code = 0;
-                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].ALM_Code = code;
+                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].ALM_Code = 0;
                 UseNum(Num, 3);
                 YKE_RESULT_CODE result = ProCon.YKM_SetAxisPosition(0, AxisC[Num].Num, AxisC[Num].Position);
                 PLC.ErrProcess("YKM_SetAxisPosition", result);
@@ -436,8 +434,7 @@ namespace PLCEx.DispensingEx
             if (点胶流程[3] & interlockOk)
             {
                 CenPos();
-                var code = 0;
-                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].ALM_Code = code;
+                YK_Controler.DisBase.Bit_Base[(int)GroupIndex + Num].ALM_Code = 0;
                 // Each platform uses its own dispensing program, 1 + Num.
                 UseNum(Num, (byte)(1 + Num));
                 YKE_RESULT_CODE result = ProCon.YKM_SetAxisPosition(0, AxisC[Num].Num, AxisC[Num].Position);
