@@ -6,6 +6,7 @@ using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
 using YKCat2;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Threading;
 using PLCEx.Data;
 
@@ -90,8 +91,8 @@ namespace PLCEx.DispensingEx
 
         public bool[] AOI许可 = new bool[2];
 
-        public StopWatch StAOI = new StopWatch();
-        public StopWatch StPT = new StopWatch();
+        public Stopwatch StAOI = new Stopwatch();
+        public Stopwatch StPT = new Stopwatch();
 
         public DispensingArcAoiEx(string ProcessName)
         {

@@ -2,6 +2,7 @@ using PLCEx.Data;
 using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
 using PLCEx.Data.Mem;
+using System.Diagnostics;
 using PLCEx.YKM;
 
 namespace PLCEx.DispensingEx
@@ -335,18 +336,18 @@ namespace PLCEx.DispensingEx
 
         public bool[] AOI许可 = new bool[2];
 
-        public StopWatch StJS = new StopWatch();
+        public Stopwatch StJS = new Stopwatch();
 
-        public StopWatch StDJ = new StopWatch();
+        public Stopwatch StDJ = new Stopwatch();
 
-        public StopWatch StDW = new StopWatch();
+        public Stopwatch StDW = new Stopwatch();
 
-        public StopWatch StAOI = new StopWatch();
+        public Stopwatch StAOI = new Stopwatch();
 
-        public StopWatch[] StPT = new StopWatch[]
+        public Stopwatch[] StPT = new Stopwatch[]
         {
-            new StopWatch(),
-            new StopWatch()
+            new Stopwatch(),
+            new Stopwatch()
         };
 
         public Mem_Base16[] 圆心校准流程 = new Mem_Base16[2];

@@ -4,6 +4,7 @@ using PLCEx.Data.Mem;
 using PLCEx.YKM;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using YKCat2;
 
 namespace PLCEx.DispensingEx;
@@ -348,14 +349,14 @@ public partial class DispensingEx
 
     public bool[] 点胶许可 = new bool[2];
 
-    public StopWatch StDJ = new StopWatch();
+    public Stopwatch StDJ = new Stopwatch();
 
-    public StopWatch StPZ = new StopWatch();
+    public Stopwatch StPZ = new Stopwatch();
 
-    public StopWatch[] StPT = new StopWatch[2]
+    public Stopwatch[] StPT = new Stopwatch[2]
     {
-        new StopWatch(),
-        new StopWatch()
+        new Stopwatch(),
+        new Stopwatch()
     };
 
     public Mem_Base16[] 校准流程 = new Mem_Base16[2];

@@ -213,31 +213,4 @@ namespace PLCEx.Data
     {
         public void Enqueue(string Text, int Level) => Enqueue((Text, Level));
     }
-
-    /// <summary>Stopwatch on the scan clock.</summary>
-    public sealed class StopWatch
-    {
-        private double Started, Elapsed;
-        public bool IsRunning { get; private set; }
-        public long ElapsedMilliseconds => (long)(Elapsed + (IsRunning ? PLC.Clock - Started : 0));
-
-        public void Restart()
-        {
-            Elapsed = 0;
-            Started = PLC.Clock;
-            IsRunning = true;
-        }
-
-        public void Stop()
-        {
-            if (IsRunning) Elapsed += PLC.Clock - Started;
-            IsRunning = false;
-        }
-
-        public void Reset()
-        {
-            Elapsed = 0;
-            IsRunning = false;
-        }
-    }
 }

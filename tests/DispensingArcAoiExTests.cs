@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using PLCEx.Data;
 using PLCEx.Data.Main;
 using PLCEx.Data.Main.BaseStructure;
@@ -234,7 +235,9 @@ namespace Dispensing.Tests
             m.UseNum = 2;
             m.AxisC.Position = 45;
             m.AOI测试X.Value = true;
-            int n = Host.RunUntil(() => !m.AOI运行, () =>
+            m.D点胶计时Show.Value = 99;
+            Stopwatch wall = Stopwatch.StartNew();
+            Host.RunUntil(() => !m.AOI运行, () =>
             {
                 m.Work();
                 if (m.Busy) foreach (YK_Axis a in new[] { m.AxisZ, m.AxisC }) YK_Controler.PMove(a, 1, 30, YK_Controler.Posi_Mode.回到安全);
@@ -243,7 +246,7 @@ namespace Dispensing.Tests
             Assert.Equal(new[] { 200.0, 15, 0 }, new[] { m.AxisY.Position, m.AxisZ.Position, m.AxisC.Position });
             Assert.Equal(0.0, ProCon.Received[("YKM_SetAxisPosition", 3u)]);
             Assert.Equal(0, m.UseNum);
-            Assert.Equal((n - 1) / 100.0, m.D点胶计时Show.Value, 3);
+            Assert.InRange(m.D点胶计时Show.Value, 0, wall.Elapsed.TotalSeconds);
             Assert.False(PLC.DotBusy);
             foreach (MES_ALM a in new[] { MES_ALM.检测失败, MES_ALM.检测高度失败, MES_ALM.相机执行错误, MES_ALM.外部程序执行错误, MES_ALM.相机无权限对应指令 })
                 Assert.False(PLC.Alm[(int)a, 0]);
