@@ -16,23 +16,23 @@ namespace PLCEx.DispensingEx
             // instance uses slots 4 (platform A) and 5 (platform B). Every accessor below adds Num
             // (0 or 1) to this base, so GroupIndex must be set before anything else reads the
             // shared state.
-            this.GroupIndex = (uint)(DispensingArcEx.Dis.Count * 2);
+            this.GroupIndex = (uint)(Dis.Count * 2);
             // UpDate is raised at construction so the controller picks up this instance's
             // settings.
             this.UpDate = true;
             // Each platform's move offset is bound to its own slot number, GroupIndex for A and
             // GroupIndex + 1 for B.
-            this.MoveOffset[0] = new DispensingArcEx.MoveOffsetPosition((int)this.GroupIndex, 3);
-            this.MoveOffset[1] = new DispensingArcEx.MoveOffsetPosition((int)(this.GroupIndex + 1U), 3);
+            this.MoveOffset[0] = new MoveOffsetPosition((int)this.GroupIndex, 3);
+            this.MoveOffset[1] = new MoveOffsetPosition((int)(this.GroupIndex + 1U), 3);
             // Both keys are built from GroupIndex itself, not from GroupIndex + 1. Example: with
             // base slot 4 the keys are "DisA_4" and "DisB_4".
             this.CCD_Pos_List[0] = new PlcBase<XYZ_XpYpZpCp_Position>(PLC.MemoryType, ProcessName, "DisA_" + this.GroupIndex, 1000, PLC.IsMaster, true);
             this.CCD_Pos_List[1] = new PlcBase<XYZ_XpYpZpCp_Position>(PLC.MemoryType, ProcessName, "DisB_" + this.GroupIndex, 1000, PLC.IsMaster, true);
             // The takt-time controller is static, so only the first instance creates it and all
             // later instances share it, along with the ProcessName of that first instance.
-            if (DispensingArcEx.TackTimeBase == null)
+            if (TackTimeBase == null)
             {
-                DispensingArcEx.TackTimeBase = new TackTimeControler<DispensingArcEx.TackTimeType>(ProcessName, 2);
+                TackTimeBase = new TackTimeControler<TackTimeType>(ProcessName, 2);
             }
             // The CCD positions of both slots are reset when the instance is built.
             YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].CCD_Pos.Init();
@@ -59,7 +59,7 @@ namespace PLCEx.DispensingEx
 
         private byte EditNum_Temp = 0;
 
-        public DispensingArcEx.MoveOffsetPosition[] MoveOffset = new DispensingArcEx.MoveOffsetPosition[2];
+        public MoveOffsetPosition[] MoveOffset = new MoveOffsetPosition[2];
 
         public double[] ZOffset = new double[2];
 
@@ -73,11 +73,11 @@ namespace PLCEx.DispensingEx
 
         public double ZOffsetB = 0;
 
-        public DispensingArcEx.AltimetryStatic Altimetry;
+        public AltimetryStatic Altimetry;
 
         private readonly RunnelList<int> JS = new RunnelList<int>(10);
 
-        public static TackTimeControler<DispensingArcEx.TackTimeType> TackTimeBase;
+        public static TackTimeControler<TackTimeType> TackTimeBase;
 
         public bool IsForceRun = false;
 
@@ -642,12 +642,12 @@ namespace PLCEx.DispensingEx
         /// The stored int is cast straight to DJ_ALM, so a code with no named member still comes
         /// back as a bare enum value.
         /// </summary>
-        public DispensingArcEx.DJ_ALM ALM_Code(int Num)
+        public DJ_ALM ALM_Code(int Num)
         {
-            return (DispensingArcEx.DJ_ALM)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex + Num].ALM_Code;
+            return (DJ_ALM)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex + Num].ALM_Code;
         }
 
-        public void ALM_Code(int Num, DispensingArcEx.DJ_ALM value)
+        public void ALM_Code(int Num, DJ_ALM value)
         {
             if (YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex + Num].ALM_Code != (int)value)
             {
@@ -745,11 +745,11 @@ namespace PLCEx.DispensingEx
         /// The jog type is stored as an int in the first slot and cast to DJ_Type on read, so both
         /// platforms share one jog type.
         /// </summary>
-        public DispensingArcEx.DJ_Type Go_Type
+        public DJ_Type Go_Type
         {
             get
             {
-                return (DispensingArcEx.DJ_Type)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].GoType;
+                return (DJ_Type)YK_Controler.DisBase.Bit_Base[(int)this.GroupIndex].GoType;
             }
             set
             {
