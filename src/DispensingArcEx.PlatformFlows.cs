@@ -160,14 +160,14 @@ namespace PLCEx.DispensingEx
             // unlock override is on), the door is closed, and for each X gantry either X is away
             // from this platform's slot, Y is already at or left of it, or that Z head is within 1
             // of its raised limit.
-            bool InterlockState = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1 + Num] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1 + Num] || InterlockLinkUnLock.Value) &&
+            bool InterlockState = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num] && InterlockLink[InterlockArcClass.Transport_BType.P4DispensingWorkstation + Num] || InterlockLinkUnLock.Value) &&
             PLC.DoorClose[ProgramNum] && (!AxisX[0].DotFlag(Num + 1, PlatformWidth) ||
             AxisY[Num].Dot_LE(Num + 1, PlatformWidth) || AxisZ[0].Position <= AxisZ二轴 + 1) &&
             (!AxisX[1].DotFlag(Num + 5, PlatformWidth) || AxisY[Num].Dot_LE(Num + 5, PlatformWidth) ||
             AxisZ[1].Position <= AxisZ四轴 + 1);
             // Y is de-flagged as busy whenever the interlocks drop without the override, so a
             // motion already under way is not treated as still running.
-            if (AxisY[Num].Busy && (!InterlockLink[InterlockArcClass.Transport_BType.InSafety1 + Num] || !InterlockLink[InterlockArcClass.Transport_BType.OutSafety1 + Num]) && !InterlockLinkUnLock.Value) { AxisY[Num].Busy = false; }
+            if (AxisY[Num].Busy && (!InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num] || !InterlockLink[InterlockArcClass.Transport_BType.P4DispensingWorkstation + Num]) && !InterlockLinkUnLock.Value) { AxisY[Num].Busy = false; }
             #endregion
 
             #region "自动流程"

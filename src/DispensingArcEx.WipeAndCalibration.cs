@@ -533,7 +533,7 @@ namespace PLCEx.DispensingEx
         {
             // The interlock indices depend on Num, at 2 + Num and 6 + Num, so each station checks
             // its own transport safety inputs.
-            bool interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.InSafety1 + Num] && InterlockLink[InterlockArcClass.Transport_BType.OutSafety1 + Num] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
+            bool interlockOk = (InterlockLink[InterlockArcClass.Transport_BType.P1DispensingWorkstation + Num] && InterlockLink[InterlockArcClass.Transport_BType.P4DispensingWorkstation + Num] || InterlockLinkUnLock.Value) && PLC.DoorClose[ProgramNum];
             PLC.Tim_Internal = true;
             if (!EN) Run = false;
             if (!Run) 圆心校准流程[Num].U = 0;

@@ -144,7 +144,7 @@ namespace PLCEx.DispensingEx
             OutSafety1 = 6,
             OutSafety2 = 7,
             // The dispensing workstation gate of platform Num is P1 + Num and P4 + Num, the same
-            // safety bits that PT_S and YXJZ read as InSafety1 + Num and OutSafety1 + Num.
+            // safety bits as InSafety1 + Num and OutSafety1 + Num.
             P1DispensingWorkstation = InSafety1,
             P4DispensingWorkstation = OutSafety1,
         }
